@@ -1,0 +1,53 @@
+using NAudio.Wave;
+using System;
+
+namespace CommUtils
+{
+    public class AsioHelper:IDisposable
+    {
+        public string[] DriverNames { get; set; }
+
+        public string OutDriverName { get; set; } = "";
+        public int ChannelOffset { get; set; } = 0;
+
+        private AsioOut asioOut = null;
+
+
+        public AsioHelper()
+        {
+            DriverNames=AsioOut.GetDriverNames();
+        }
+
+        public void PlayAudio(string file)
+        {
+            asioOut = new AsioOut(OutDriverName == "" ? DriverNames[0] : OutDriverName);
+
+            //获取支持的最大的声道数
+            var count = asioOut.DriverOutputChannelCount;
+            //设置声道偏移
+            if (ChannelOffset != 0)
+            {
+                asioOut.ChannelOffset = ChannelOffset;
+            }
+            var audioFileReader = new AudioFileReader(file);
+            asioOut.Init(audioFileReader);
+            asioOut.Play();
+        }
+
+        public void Stop()
+        {
+            asioOut?.Stop();
+        }
+
+        public void Pause()
+        {
+            asioOut?.Pause();
+        }
+
+        //记得释放
+        public void Dispose()
+        {
+            asioOut?.Dispose();
+        }
+    }
+}
