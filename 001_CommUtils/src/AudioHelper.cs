@@ -9,6 +9,7 @@ using NAudio.Wave;
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace CommUtils
 {
@@ -202,12 +203,16 @@ namespace CommUtils
         public static void PlayAudioByUrl(string URL)
         {
             // Opens the URL through Media Foundation and plays it with WASAPI output. Both objects
-            // exist only inside these using blocks.
+            // exist only inside these using blocks, which wait while the output plays.
             using (var reader = new MediaFoundationReader(URL))
             using (var waveOut = new WasapiOut())
             {
                 waveOut.Init(reader);
                 waveOut.Play();
+                while (waveOut.PlaybackState == PlaybackState.Playing)
+                {
+                    Thread.Sleep(100);
+                }
             }
         }
     }

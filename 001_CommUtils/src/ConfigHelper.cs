@@ -21,12 +21,11 @@ namespace CommUtils
         /// <returns></returns>
         public string GetConfigValueByKey(string key)
         {
-            // The match is by substring, not by whole key, so a key of "Port" also counts a stored
-            // "ServerPort".
-            var mykey = System.Configuration.ConfigurationManager.AppSettings.AllKeys.Where(a => a.Contains(key)).Count();
+            // The match is by whole key.
+            var mykey = System.Configuration.ConfigurationManager.AppSettings.AllKeys.Where(a => a == key).Count();
             if (mykey == 0)
             {
-                // When no stored key contains the text, the caller gets an empty string rather
+                // When no stored key is this key, the caller gets an empty string rather
                 // than null.
                 return string.Empty;
             }

@@ -160,12 +160,13 @@ namespace CommUtils
             {
                 File.Delete(savefilepath);
             }
+            FileStream outputStream = null;
             try
             {
                 // StartDownLoad fires before the local file is created or the server is contacted.
                 StartDownLoad?.Invoke();
                 // FileMode.Create makes a new, empty file at the save path.
-                FileStream outputStream = new FileStream(savefilepath, FileMode.Create);
+                outputStream = new FileStream(savefilepath, FileMode.Create);
                 FtpWebRequest reqFTP = (FtpWebRequest)FtpWebRequest.Create(new Uri(address + "/" + fileName));
                 reqFTP.Credentials = new NetworkCredential(user, pwd);
                 reqFTP.Method = "RETR";
@@ -200,8 +201,9 @@ namespace CommUtils
             }
             catch (Exception ex)
             {
-                // The partial local file is removed. A new Exception carrying only the message is
-                // thrown, so the original exception type and stack trace do not reach the caller.
+                // The partial local file is closed and removed. A new Exception carrying only the
+                // message is thrown, so the original exception type and stack trace do not reach the caller.
+                outputStream?.Close();
                 File.Delete(savefilepath);
                 throw new Exception(ex.Message);
             }

@@ -2,7 +2,6 @@
  * Console entry point that attaches the embedded-assembly loader, prints a banner listing the
  * helper classes, and then waits for console input before exiting.
  */
-using Costura;
 using System;
 
 namespace CommUtils
@@ -13,7 +12,7 @@ namespace CommUtils
         {
             // This must run first so that embedded dependencies resolve before any other library
             // type is used.
-            AssemblyLoader.Attach();
+            CosturaUtility.Initialize();
             Console.Title = "集成插件 仅支持 net4.0  By ixtevan QQ:10000000";
             Console.WriteLine("更新日期2022.10.24");
             Console.WriteLine("仅支持net4.0!!!");
