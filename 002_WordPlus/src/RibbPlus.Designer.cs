@@ -4,7 +4,7 @@ using Microsoft.Office.Tools.Ribbon;
 
 namespace WordPlus
 {
-    partial class RibbPlus
+    partial class RibbPlus : RibbonBase
     {
 
         /// <summary> 
@@ -216,6 +216,9 @@ namespace WordPlus
         #endregion
 
         internal RibbonTab tab1;
+        internal RibbonButton btn_create;
+        internal RibbonButton btn_play;
+        internal RibbonButton btn_close;
         internal RibbonGroup group1;
         internal RibbonSeparator separator1;
         internal RibbonGroup group2;
