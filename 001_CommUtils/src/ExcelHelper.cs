@@ -111,7 +111,6 @@ namespace CommUtils
                         using (FileStream stream = File.OpenWrite(保存路径))
                         {
                             workbook.Write(stream);
-                            stream.Flush();
                             stream.Close();
                         }                        
                         FinishAction?.Invoke();

@@ -63,9 +63,8 @@ namespace CommUtils
                 rsaProvider.FromXmlString(xmlPublicKey);//加载公钥
                 // Passing false selects PKCS#1 v1.5 padding, which limits the plaintext to the key
                 // size in bytes minus 11, e.g. 245 bytes for a 2048-bit key. Longer input throws
-                // CryptographicException. The text is encoded with the system default ANSI code
-                // page.
-                byte[] cipherbytes = rsaProvider.Encrypt(Encoding.Default.GetBytes(content), false);//对明文进行加密
+                // CryptographicException. The text is encoded as GB2312, as RSADecrypt reads it.
+                byte[] cipherbytes = rsaProvider.Encrypt(Encoding.GetEncoding("gb2312").GetBytes(content), false);//对明文进行加密
                 cipherText = Convert.ToBase64String(cipherbytes);
             }
             return cipherText;
@@ -84,8 +83,7 @@ namespace CommUtils
             {
                 rsaProvider.FromXmlString(xmlPrivateKey);//加载私钥
                 byte[] buffer = rsaProvider.Decrypt(Convert.FromBase64String(content), false);//对密文进行解密
-                // The decrypted bytes are read as GB2312, so a round trip with RSAEncrypt returns
-                // the original text only when the default code page encodes it the same way.
+                // The decrypted bytes are read as GB2312, as RSAEncrypt writes them.
                 text = Encoding.GetEncoding("gb2312").GetString(buffer);
             }
             return text;
