@@ -31,11 +31,12 @@ namespace Tests
         public void ConfigAddsEditsAndReadsWholeKeysOnly()
         {
             var config = new ConfigHelper();
-            config.AddConfigNameValue("ServerPort", "21");
-            config.EditConfigNameValue("ServerPort", "2121");
-            ConfigurationManager.RefreshSection("appSettings");
-            Assert.Equal("2121", config.GetConfigValueByKey("ServerPort"));
+            Assert.Equal("21", config.GetConfigValueByKey("ServerPort"));
             Assert.Equal(string.Empty, config.GetConfigValueByKey("Port"));
+            config.AddConfigNameValue("Added", "1");
+            config.EditConfigNameValue("Added", "2");
+            var saved = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            Assert.Equal("2", saved.AppSettings.Settings["Added"].Value);
         }
 
         [Fact]
