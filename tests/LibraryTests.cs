@@ -28,6 +28,13 @@ namespace Tests
         private readonly List<Goods> goods = new List<Goods> { new Goods { Name = "苹果", Count = 3, Hidden = "h" }, new Goods { Name = "梨", Count = 5 } };
 
         [Fact]
+        public void ConsoleStartPrintsTheBanner()
+        {
+            var output = Data.Run("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CommUtils.exe") + "\"", "\n");
+            Assert.Contains("更新日期2022.10.24", output);
+        }
+
+        [Fact]
         public void ConfigAddsEditsAndReadsWholeKeysOnly()
         {
             var config = new ConfigHelper();

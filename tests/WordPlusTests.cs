@@ -31,8 +31,21 @@ namespace Tests
             }
             GlobleManger.serverRa = "http://127.0.0.1:18732/api/azure";
             var addIn = new ThisAddIn(new Microsoft.Office.Tools.Word.Factory(), new Microsoft.Office.Interop.Word.Application());
-            foreach (var ribbon in addIn.CreateRibbonObjects())
+            ribbons = addIn.CreateRibbonObjects();
+            foreach (var ribbon in ribbons)
                 ribbon.PerformLoad();
+        }
+
+        private readonly RibbonBase[] ribbons;
+
+        [Fact]
+        public void HostLoadsTheAddInAndItsRibbon()
+        {
+            var tab = Assert.Single(Assert.Single(ribbons).Tabs);
+            Assert.Equal("Word阅读", tab.Label);
+            Assert.Equal(new[] { "合成", "播放", "结束" }, tab.Groups[0].Items.OfType<RibbonButton>().Select(b => b.Label));
+            Assert.Contains("$voice$", GlobleManger.ssmlmodle);
+            Assert.True(Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + "temp"));
         }
 
         public void Dispose()
