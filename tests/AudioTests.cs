@@ -90,8 +90,14 @@ namespace Tests
         {
             var mp3 = Path.Combine(dir, "out.mp3");
             new lame().wavToMp3(Data.Wav(Path.Combine(dir, "a.wav"), 1), mp3, "lame");
-            for (int i = 0; i < 100 && !(File.Exists(mp3) && new FileInfo(mp3).Length > 0 && AudioInfor.GetTotalTime(mp3).TotalSeconds > 0.9); i++)
+            // wavToMp3 starts lame and returns at once: wait for its output to be whole.
+            double seconds = 0;
+            for (int i = 0; i < 100 && seconds < 1.0; i++)
+            {
                 System.Threading.Thread.Sleep(100);
+                try { seconds = AudioInfor.GetTotalTime(mp3).TotalSeconds; }
+                catch (Exception) { }
+            }
             Assert.InRange(AudioInfor.GetTotalTime(mp3).TotalSeconds, 1.0, 1.1);
         }
 
