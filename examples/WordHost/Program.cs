@@ -92,6 +92,5 @@ namespace WordHost
                     return null;
             }
         }
-
     }
 }
