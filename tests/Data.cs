@@ -45,6 +45,16 @@ namespace Tests
             }
         }
 
+        /// <summary>Waits up to five seconds for a server to listen on this port of 127.0.0.1.</summary>
+        public static void WaitForPort(int port)
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); return; }
+                catch (System.Net.Sockets.SocketException) { System.Threading.Thread.Sleep(100); }
+            }
+        }
+
         public static double Seconds(string wav)
         {
             using (var reader = new WaveFileReader(wav))

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using CommUtils;
 using Xunit;
 
@@ -26,11 +24,7 @@ namespace Tests
             {
                 try
                 {
-                    for (int i = 0; i < 50; i++)
-                    {
-                        try { new TcpClient("127.0.0.1", 2121).Close(); break; }
-                        catch (SocketException) { Thread.Sleep(100); }
-                    }
+                    Data.WaitForPort(2121);
                     body("ftp://127.0.0.1:2121/pub");
                 }
                 finally

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Threading;
 using Microsoft.Office.Tools.Ribbon;
 using WordPlus;
@@ -24,11 +23,7 @@ namespace Tests
             server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "tts", "tts_server.py") + "\" 18732") { UseShellExecute = false, RedirectStandardOutput = true });
             server.OutputDataReceived += (s, e) => { if (e.Data != null) lock (requests) requests.Add(e.Data); };
             server.BeginOutputReadLine();
-            for (int i = 0; i < 50; i++)
-            {
-                try { new TcpClient("127.0.0.1", 18732).Close(); break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
+            Data.WaitForPort(18732);
             GlobleManger.serverRa = "http://127.0.0.1:18732/api/azure";
             var addIn = new ThisAddIn(new Microsoft.Office.Tools.Word.Factory(), new Microsoft.Office.Interop.Word.Application());
             ribbons = addIn.CreateRibbonObjects();

@@ -159,20 +159,21 @@ namespace FastReport.Export.Image
 
     public class ImageExport : ExportBase
     {
+        private static readonly Dictionary<ImageExportFormat, System.Drawing.Imaging.ImageFormat> Formats = new Dictionary<ImageExportFormat, System.Drawing.Imaging.ImageFormat>
+        {
+            { ImageExportFormat.Bmp, System.Drawing.Imaging.ImageFormat.Bmp },
+            { ImageExportFormat.Png, System.Drawing.Imaging.ImageFormat.Png },
+            { ImageExportFormat.Jpeg, System.Drawing.Imaging.ImageFormat.Jpeg },
+            { ImageExportFormat.Gif, System.Drawing.Imaging.ImageFormat.Gif },
+            { ImageExportFormat.Tiff, System.Drawing.Imaging.ImageFormat.Tiff },
+            { ImageExportFormat.Metafile, System.Drawing.Imaging.ImageFormat.Emf },
+        };
+
         public ImageExportFormat ImageFormat { get; set; } = ImageExportFormat.Jpeg;
 
         public override void Export(Bitmap page, Stream stream)
         {
-            var formats = new Dictionary<ImageExportFormat, System.Drawing.Imaging.ImageFormat>
-            {
-                { ImageExportFormat.Bmp, System.Drawing.Imaging.ImageFormat.Bmp },
-                { ImageExportFormat.Png, System.Drawing.Imaging.ImageFormat.Png },
-                { ImageExportFormat.Jpeg, System.Drawing.Imaging.ImageFormat.Jpeg },
-                { ImageExportFormat.Gif, System.Drawing.Imaging.ImageFormat.Gif },
-                { ImageExportFormat.Tiff, System.Drawing.Imaging.ImageFormat.Tiff },
-                { ImageExportFormat.Metafile, System.Drawing.Imaging.ImageFormat.Emf },
-            };
-            page.Save(stream, formats[ImageFormat]);
+            page.Save(stream, Formats[ImageFormat]);
         }
     }
 }
