@@ -119,15 +119,19 @@ namespace Tests
             var mp3 = Data.Mp3(Path.Combine(dir, "a.mp3"), 1);
             AudioMixHelper.AudioMp3FormatToWAV(mp3, Path.Combine(dir, "acm.wav"));
             AudioMixHelper.AudioMp3FrameFormatsToWAV(mp3, Path.Combine(dir, "nlayer.wav"));
-            foreach (var wav in new[] { "acm.wav", "nlayer.wav" })
+            using (var acm = new WaveFileReader(Path.Combine(dir, "acm.wav")))
+            using (var nlayer = new WaveFileReader(Path.Combine(dir, "nlayer.wav")))
             {
-                using (var reader = new AudioFileReader(Path.Combine(dir, wav)))
+                Assert.InRange(acm.TotalTime.TotalSeconds, 1.0, 1.1);
+                Assert.Equal(acm.Length, nlayer.Length);
+                double signal = 0, difference = 0;
+                for (float[] a, b; (a = acm.ReadNextSampleFrame()) != null;)
                 {
-                    Assert.InRange(reader.TotalTime.TotalSeconds, 1.0, 1.1);
-                    var samples = new float[24000];
-                    reader.Read(samples, 0, samples.Length);
-                    Assert.True(samples.Max() > 0.1f, wav + " has no sound");
+                    b = nlayer.ReadNextSampleFrame();
+                    signal += a[0] * a[0];
+                    difference += (a[0] - b[0]) * (a[0] - b[0]);
                 }
+                Assert.True(signal > 100 && difference < signal / 10000, "NLayer differs from ACM: " + difference + " against " + signal);
             }
         }
     }

@@ -52,11 +52,16 @@ namespace Tests
             var excel = new ExcelHelper();
             foreach (var file in new[] { "g.xlsx", "g.xls" })
             {
+                excel.Export(Path.Combine(dir, file), Enumerable.Repeat(goods, 50).SelectMany(g => g).ToList());
                 excel.Export(Path.Combine(dir, file), goods);
                 var table = excel.ExcelToDataTable(Path.Combine(dir, file), true);
                 Assert.Equal(new[] { "名称", "数量" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
                 Assert.Equal(new object[] { "梨", "5" }, table.Rows[1].ItemArray);
             }
+            using (var zip = new System.IO.Compression.ZipArchive(File.OpenRead(Path.Combine(dir, "g.xlsx"))))
+                foreach (var entry in zip.Entries)
+                    using (var part = new StreamReader(entry.Open()))
+                        Assert.NotEmpty(part.ReadToEnd());
             excel.Export(Path.Combine(dir, "g.txt"), goods);
             Assert.False(File.Exists(Path.Combine(dir, "g.txt")));
         }
@@ -129,7 +134,8 @@ namespace Tests
             Assert.Equal("name不能为空", Assert.Throws<Exception>(() => GDIHelper.GetNameColor("")).Message);
             using (var image = GDIHelper.GetNameImage("张三", 64, 64))
                 Assert.Equal(64, image.Width);
-            GDIHelper.SaveNameImage("张三", Path.Combine(dir, "n.png")).Dispose();
+            using (var saved = GDIHelper.SaveNameImage("张三", Path.Combine(dir, "n.png"), 80, 80))
+                Assert.Equal(80, saved.Width);
             Assert.True(new FileInfo(Path.Combine(dir, "n.png")).Length > 0);
 
             using (var code = GDIHelper.GetCode(out var text))

@@ -108,7 +108,7 @@ namespace CommUtils
                                 }
                             }
                         }
-                        using (FileStream stream = File.OpenWrite(保存路径))
+                        using (FileStream stream = File.Create(保存路径))
                         {
                             workbook.Write(stream);
                             stream.Close();

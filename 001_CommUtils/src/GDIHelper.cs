@@ -93,7 +93,6 @@ namespace CommUtils
             var img = GetNameImage(name, width, height);
             // The image is saved as JPEG whatever extension targetFile has.
             img.Save(targetFile, System.Drawing.Imaging.ImageFormat.Jpeg);
-            img.Dispose();
             return img;
         }
         #region 生成验证码
