@@ -31,8 +31,11 @@ namespace Tests
         {
             var a = Data.Wav(Path.Combine(dir, "a.wav"), 1, frequency: 300);
             var b = Data.Wav(Path.Combine(dir, "b.wav"), 2, frequency: 500);
+            int ends = 0;
+            AudioMixHelper.MixEnd = () => ends++;
             AudioMixHelper.MixAnyAudio(new[] { a, b }, Path.Combine(dir, "m1.wav"));
-            new AudioMixHelper2().MixAnyAudio(new[] { a, b }, Path.Combine(dir, "m2.wav"), new[] { 1f, 0.5f });
+            new AudioMixHelper2 { MixEnd = () => ends++ }.MixAnyAudio(new[] { a, b }, Path.Combine(dir, "m2.wav"), new[] { 1f, 0.5f });
+            Assert.Equal(2, ends);
             new MixMusic().MixAudio(b, a, Path.Combine(dir, "m3.wav"));
             foreach (var mix in new[] { "m1.wav", "m2.wav", "m3.wav" })
                 Assert.Equal(2.0, Data.Seconds(Path.Combine(dir, mix)), 2);
@@ -89,16 +92,11 @@ namespace Tests
         public void LameTurnsWavIntoMp3()
         {
             var mp3 = Path.Combine(dir, "out.mp3");
-            new lame().wavToMp3(Data.Wav(Path.Combine(dir, "a.wav"), 1), mp3, "lame");
-            // wavToMp3 starts lame and returns at once: wait for its output to be whole.
+            var encoder = new lame();
             double seconds = 0;
-            for (int i = 0; i < 100 && seconds < 1.0; i++)
-            {
-                System.Threading.Thread.Sleep(100);
-                try { seconds = AudioInfor.GetTotalTime(mp3).TotalSeconds; }
-                catch (Exception) { }
-            }
-            Assert.InRange(AudioInfor.GetTotalTime(mp3).TotalSeconds, 1.0, 1.1);
+            encoder.wavToMp3Finish = () => seconds = AudioInfor.GetTotalTime(mp3).TotalSeconds;
+            encoder.wavToMp3(Data.Wav(Path.Combine(dir, "a.wav"), 1), mp3, "lame");
+            Assert.InRange(seconds, 1.0, 1.1);
         }
 
         [Fact]

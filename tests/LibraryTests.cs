@@ -50,6 +50,9 @@ namespace Tests
         public void ExcelExportsShownColumnsAndReadsThemBack()
         {
             var excel = new ExcelHelper();
+            int started = 0, finished = 0;
+            excel.StartAction = () => started++;
+            excel.FinishAction = () => finished++;
             foreach (var file in new[] { "g.xlsx", "g.xls" })
             {
                 excel.Export(Path.Combine(dir, file), Enumerable.Repeat(goods, 50).SelectMany(g => g).ToList());
@@ -64,6 +67,25 @@ namespace Tests
                         Assert.NotEmpty(part.ReadToEnd());
             excel.Export(Path.Combine(dir, "g.txt"), goods);
             Assert.False(File.Exists(Path.Combine(dir, "g.txt")));
+            Assert.Equal(started, finished);
+
+            // data from the second column, a blank header cell, boolean and formula cells; a sheet of one row
+            var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            var sheet = book.CreateSheet();
+            sheet.CreateRow(0).CreateCell(1).SetCellValue("有");
+            sheet.GetRow(0).CreateCell(3).SetCellValue("合计");
+            sheet.CreateRow(1).CreateCell(1).SetCellValue(true);
+            sheet.GetRow(1).CreateCell(3).SetCellFormula("1+2");
+            book.GetCreationHelper().CreateFormulaEvaluator().EvaluateAll();
+            using (var file = File.Create(Path.Combine(dir, "h.xlsx")))
+                book.Write(file);
+            var read = excel.ExcelToDataTable(Path.Combine(dir, "h.xlsx"), true);
+            Assert.Equal(new object[] { "True", "", "3" }, read.Rows[0].ItemArray.Skip(1));
+            var one = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            one.CreateSheet().CreateRow(0).CreateCell(0).SetCellValue("一行");
+            using (var file = File.Create(Path.Combine(dir, "one.xlsx")))
+                one.Write(file);
+            Assert.Equal("一行", excel.ExcelToDataTable(Path.Combine(dir, "one.xlsx"), false).Rows[0][0]);
         }
 
         [Fact]
@@ -81,6 +103,7 @@ namespace Tests
             var secret = MD5Helper.DesEncrypt("你好 CommUtils", "12345678");
             Assert.NotEqual("你好 CommUtils", secret);
             Assert.Equal("你好 CommUtils", MD5Helper.DesDecrypt(secret, "12345678"));
+            Assert.Equal("你好", MD5Helper.DesDecrypt(MD5Helper.DesEncrypt("你好", "中文密钥一二三四"), "中文密钥一二三四"));
             var rsa = new RsaHelper(1024);
             Assert.Equal("你好", rsa.RSADecrypt(rsa.GetPrivatekey(), rsa.RSAEncrypt(rsa.GetPublickey(), "你好")));
         }
@@ -140,6 +163,7 @@ namespace Tests
 
             using (var code = GDIHelper.GetCode(out var text))
                 Assert.False(string.IsNullOrEmpty(text));
+            Assert.Contains(Enumerable.Range(0, 200).Select(_ => { GDIHelper.GetCode(out var c).Dispose(); return c[3]; }), c => "ABC".IndexOf(c) >= 0);
             var response = new Response();
             GDIHelper.GetCode(response, out _);
             Assert.Equal("image/png", response.ContentType);
@@ -178,7 +202,15 @@ namespace Tests
             scaner.ScanerImage(Path.Combine(dir, "scan.png"));
             using (var png = Image.FromFile(Path.Combine(dir, "scan.png")))
                 Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, png.RawFormat.Guid);
+            scaner.ScanerImage(Path.Combine(dir, "scan.tif"));
+            using (var tif = Image.FromFile(Path.Combine(dir, "scan.tif")))
+                Assert.Equal(System.Drawing.Imaging.ImageFormat.Tiff.Guid, tif.RawFormat.Guid);
+            int stopped = 0;
+            scaner.StopScaner = () => stopped++;
+            Assert.Throws<DirectoryNotFoundException>(() => scaner.ScanerImage(Path.Combine(dir, "none", "scan.png")));
+            Assert.Equal(1, stopped);
             scaner.GetImageStream(System.Drawing.Imaging.ImageFormat.Bmp, out var stream);
+            Assert.Equal('B', stream.ReadByte());
             using (var bmp = Image.FromStream(stream))
                 Assert.Equal(System.Drawing.Imaging.ImageFormat.Bmp.Guid, bmp.RawFormat.Guid);
         }
@@ -190,6 +222,8 @@ namespace Tests
             var all = sys.GetClientLocalIPv4AddressList();
             Assert.NotEmpty(all);
             Assert.All(all, a => Assert.Equal(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.IPAddress.Parse(a).AddressFamily));
+            var v6 = sys.GetClientLocalIPv6Address();
+            Assert.True(v6 == "unknown" || System.Net.IPAddress.Parse(v6).AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6, v6);
         }
     }
 }

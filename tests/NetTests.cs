@@ -59,6 +59,18 @@ namespace Tests
                 ftp.RemoveDirectory(address, "anonymous", "", "sub");
                 Assert.Empty(ftp.GetFileDirctoryList(address + "/", "anonymous", "", 3, false, ""));
 
+                // Detail rows are told apart by their type, not by a dot in the name.
+                ftp.MakeDir(address, "anonymous", "", "v1.2");
+                var readme = Path.Combine(dir, "README");
+                File.WriteAllText(readme, "r");
+                ftp.UploadFile(address, "anonymous", "", 4096, readme);
+                Assert.EndsWith(" v1.2", Assert.Single(ftp.GetFileDirctoryList(address + "/", "anonymous", "", 2, true, "")));
+                Assert.EndsWith(" README", Assert.Single(ftp.GetFileDirctoryList(address + "/", "anonymous", "", 1, true, "")));
+
+                // A refused login leaves the local file closed.
+                Assert.ThrowsAny<Exception>(() => ftp.UploadFile(address, "nobody", "x", 4096, local));
+                File.Open(local, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+
                 // A failed download leaves no local file behind.
                 var missing = Path.Combine(dir, "missing.txt");
                 Assert.ThrowsAny<Exception>(() => ftp.Download(address, "anonymous", "", 4096, missing, "missing.txt"));

@@ -11,6 +11,7 @@ namespace CommUtils
         public int ChannelOffset { get; set; } = 0;
 
         private AsioOut asioOut = null;
+        private AudioFileReader audioFileReader = null;
 
 
         public AsioHelper()
@@ -20,6 +21,8 @@ namespace CommUtils
 
         public void PlayAudio(string file)
         {
+            //再次播放时先释放上一次的驱动和文件
+            Dispose();
             asioOut = new AsioOut(OutDriverName == "" ? DriverNames[0] : OutDriverName);
 
             //获取支持的最大的声道数
@@ -29,7 +32,7 @@ namespace CommUtils
             {
                 asioOut.ChannelOffset = ChannelOffset;
             }
-            var audioFileReader = new AudioFileReader(file);
+            audioFileReader = new AudioFileReader(file);
             asioOut.Init(audioFileReader);
             asioOut.Play();
         }
@@ -48,6 +51,7 @@ namespace CommUtils
         public void Dispose()
         {
             asioOut?.Dispose();
+            audioFileReader?.Dispose();
         }
     }
 }

@@ -88,7 +88,8 @@ namespace CommUtils
         /// <param name="v">音量大小</param>
         private void UpdateVolume(float v)
         {
-            outputDevice.Volume = v;
+            if (outputDevice != null)
+                outputDevice.Volume = v;
         }
 
         /// <summary>

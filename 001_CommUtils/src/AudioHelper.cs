@@ -162,9 +162,10 @@ namespace CommUtils
         /// <param name="v"></param>
         private void UpdateVolume(float v)
         {
-            // Needs a device, which exists only between PlayAudio and the stop cleanup.
-            // WaveOutEvent takes volumes from 0.0 to 1.0.
-            outputDevice.Volume = v;
+            // A device exists only between PlayAudio and the stop cleanup; without one there is
+            // nothing to set. WaveOutEvent takes volumes from 0.0 to 1.0.
+            if (outputDevice != null)
+                outputDevice.Volume = v;
         }
 
         /// <summary>

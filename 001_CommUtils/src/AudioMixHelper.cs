@@ -35,10 +35,10 @@ namespace CommUtils
                     { Volume = 音频声音高低 == null ? 0.75f : 音频声音高低[i] });//未指定时每个音频的音量是75%
                 }
                 var mixer = new MixingSampleProvider(files);
-                //合成结束时会触发
-                mixer.MixerInputEnded += Mixer_MixerInputEnded;
                 //将合并后音频保存到输出路径
                 WaveFileWriter.CreateWaveFile16(输出音频路径, mixer);
+                //合成结束时会触发
+                MixEnd?.Invoke();
             }
             catch (Exception ex)
             {
@@ -213,6 +213,7 @@ namespace CommUtils
                 catch (InvalidOperationException e)
                 {
                     Console.WriteLine(e.Message);//在系统中没有启用必要的MP3编码器,使用MediaFoundationEncoder.SelectMediaType
+                    throw;
                 }
             }
             AudioWavToMp3Finish?.Invoke();
@@ -314,9 +315,10 @@ namespace CommUtils
         {
             CombineTwoAudioToWavAddTimeSpanStart?.Invoke();
             AudioFileReader input1 = new AudioFileReader(inputFiles[0]);
-            AudioFileReader input2 = new AudioFileReader(inputFiles[1]);
+            AudioFileReader input2 = null;
             try
             {
+                input2 = new AudioFileReader(inputFiles[1]);
                 //合并音频
                 ISampleProvider finalSong = input1.FollowedBy(span, input2);
                 WaveFileWriter.CreateWaveFile16(outputwav, finalSong);

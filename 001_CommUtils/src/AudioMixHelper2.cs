@@ -34,10 +34,10 @@ namespace CommUtils
                     { Volume = 音频声音高低 == null ? 0.75f : 音频声音高低[i] });//未指定时每个音频的音量是75%
                 }
                 var mixer = new MixingSampleProvider(files);
-                //合成结束时会触发
-                mixer.MixerInputEnded += Mixer_MixerInputEnded;
                 //将合并后音频保存到输出路径
                 WaveFileWriter.CreateWaveFile16(输出音频路径, mixer);
+                //合成结束时会触发
+                MixEnd?.Invoke();
             }
             catch (Exception ex)
             {

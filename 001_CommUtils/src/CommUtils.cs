@@ -78,18 +78,19 @@ namespace CommUtils
                 foreach (string inputFile in inputFiles)
                 {
 
-                    Mp3FileReader Mp3Reader = new Mp3FileReader(inputFile);
-                    if ((output.Position == 0) && (Mp3Reader.Id3v2Tag != null))
+                    using (Mp3FileReader Mp3Reader = new Mp3FileReader(inputFile))
                     {
-                        output.Write(Mp3Reader.Id3v2Tag.RawData, 0, Mp3Reader.Id3v2Tag.RawData.Length);
-                    }
+                        if ((output.Position == 0) && (Mp3Reader.Id3v2Tag != null))
+                        {
+                            output.Write(Mp3Reader.Id3v2Tag.RawData, 0, Mp3Reader.Id3v2Tag.RawData.Length);
+                        }
 
-                    Mp3Frame frame;
-                    while ((frame = Mp3Reader.ReadNextFrame()) != null)
-                    {
-                        output.Write(frame.RawData, 0, frame.RawData.Length);
+                        Mp3Frame frame;
+                        while ((frame = Mp3Reader.ReadNextFrame()) != null)
+                        {
+                            output.Write(frame.RawData, 0, frame.RawData.Length);
+                        }
                     }
-                    Mp3Reader?.Close();
                     CombineMp3ToMp3State?.Invoke(i); i++;
                 }
                 output.Flush();
@@ -151,8 +152,8 @@ namespace CommUtils
                 }
 
                 var mixer = new MixingSampleProvider(file_lists);
-                mixer.MixerInputEnded += Mixer_MixerInputEnded;
                 WaveFileWriter.CreateWaveFile16(输出音频路径, mixer);
+                MixEnd?.Invoke();
 
             }
             catch (Exception ex)

@@ -32,11 +32,11 @@ namespace CommUtils
         ///<param name="List集合对象带有IsShowandText特性">集合List对象</param>
         public void Export(string 保存路径, object List集合对象带有IsShowandText特性)
         {
-            StartAction?.Invoke();
             var _List集合对象带有IsShowandText特性 = List集合对象带有IsShowandText特性 as IEnumerable<object>;
             List<int> RemovesIndexs = new List<int>();
             List<object> List集合对象 = _List集合对象带有IsShowandText特性.ToList();
             if (List集合对象.Count == 0 || (Path.GetExtension(保存路径) != ".xls" && Path.GetExtension(保存路径) != ".xlsx")) return;
+            StartAction?.Invoke();
             IWorkbook workbook = null;
                 try 
                 {
@@ -156,8 +156,8 @@ namespace CommUtils
                         dtTable = new DataTable();
                         if (sheet != null)
                         {
-                            int rowCount = sheet.LastRowNum;//总行数
-                            if (rowCount > 0)
+                            int rowCount = sheet.LastRowNum;//最后一行的索引
+                            if (sheet.PhysicalNumberOfRows > 0)
                             {
                                 IRow firstRow = sheet.GetRow(0);//第一行
                                 int cellCount = firstRow.LastCellNum;//列数
@@ -165,7 +165,7 @@ namespace CommUtils
                                 if (第一列是否为列名称)
                                 {
                                     startRow = 1;//如果第一行是列名，则从第二行开始读取
-                                    for (int i = firstRow.FirstCellNum; i < cellCount; ++i)
+                                    for (int i = 0; i < cellCount; ++i)
                                     {
                                         cell = firstRow.GetCell(i);
                                         if (cell != null)
@@ -176,11 +176,13 @@ namespace CommUtils
                                                 dtTable.Columns.Add(dc);
                                             }
                                         }
+                                        else
+                                            dtTable.Columns.Add(new DataColumn());//空的列名也占一列，与单元格的索引对齐
                                     }
                                 }
                                 else
                                 {
-                                    for (int i = firstRow.FirstCellNum; i < cellCount; ++i)
+                                    for (int i = 0; i < cellCount; ++i)
                                     {
                                         dc = new DataColumn("column" + (i + 1));
                                         dtTable.Columns.Add(dc);
@@ -219,6 +221,17 @@ namespace CommUtils
                                                     break;
                                                 case CellType.String:
                                                     dr[j] = cell.StringCellValue;
+                                                    break;
+                                                case CellType.Boolean:
+                                                    dr[j] = cell.BooleanCellValue;
+                                                    break;
+                                                case CellType.Formula://取公式计算后的值
+                                                    if (cell.CachedFormulaResultType == CellType.Numeric)
+                                                        dr[j] = cell.NumericCellValue;
+                                                    else if (cell.CachedFormulaResultType == CellType.String)
+                                                        dr[j] = cell.StringCellValue;
+                                                    else if (cell.CachedFormulaResultType == CellType.Boolean)
+                                                        dr[j] = cell.BooleanCellValue;
                                                     break;
                                             }
                                         }

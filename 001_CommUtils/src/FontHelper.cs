@@ -39,11 +39,9 @@ namespace CommUtils
                     stream.Close();
                     //把字体数据传给PrivateFontCollection实例
                     //将托管代码内存块中的指针转换为非托管代码函数需要的指针。这样可以让托管指针来修复或固定内存，从而暂且禁止垃圾回收器移动或销毁被处理的项目。这样非托管代码才能安全地接收该指针
-                    fixed (byte* pByte = byteData)
-                    {
-                        // The fixed block pins byteData only while AddMemoryFont runs.
-                        pfc.AddMemoryFont((IntPtr)pByte, byteData.Length);
-                    }
+                    // The handle stays pinned: the static collection reads byteData for as long as it lives.
+                    GCHandle handle = GCHandle.Alloc(byteData, GCHandleType.Pinned);
+                    pfc.AddMemoryFont(handle.AddrOfPinnedObject(), byteData.Length);
                 }
             }
         }
@@ -87,7 +85,8 @@ namespace CommUtils
                 foreach (Typeface typeface in typefaces)
                 {
                     GlyphTypeface glyphTypeface;
-                    typeface.TryGetGlyphTypeface(out glyphTypeface);
+                    if (!typeface.TryGetGlyphTypeface(out glyphTypeface))
+                        continue;
                     IDictionary<int, ushort> srcCharMap = glyphTypeface.CharacterToGlyphMap;
                     // Key is a Unicode code point and Value is a glyph index. A line "65:36" would
                     // mean character 'A' maps to glyph 36.
@@ -122,17 +121,18 @@ namespace CommUtils
             var hs = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                // The pinned GCHandle keeps the buffer at a fixed address while AddMemoryFont
-                // reads it and is freed in the finally block. The collection is handed out through
-                // the out parameter so the caller can keep it alive.
+                // The pinned GCHandle keeps the buffer at a fixed address for as long as the
+                // collection reads it, so it is freed only when loading fails. The collection is
+                // handed out through the out parameter so the caller can keep it alive.
                 IntPtr intPtr = Marshal.UnsafeAddrOfPinnedArrayElement(buffer, 0);
                 fontCollection = new System.Drawing.Text.PrivateFontCollection();
                 fontCollection.AddMemoryFont(intPtr, buffer.Length);
                 return fontCollection.Families[0];
             }
-            finally
+            catch
             {
                 hs.Free();
+                throw;
             }
         }
         #endregion

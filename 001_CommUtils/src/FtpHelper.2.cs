@@ -85,9 +85,10 @@ namespace CommUtils
             int readFile = 0;
             using (FileStream fs = fileInfo.OpenRead()) //将要开始上传的文件，转换成文件流
             {
+                Stream uploadstream = null;
                 try 
                 {
-                    Stream uploadstream = (Stream)fwReq.GetRequestStream(); //得到FTP上传数据流
+                    uploadstream = (Stream)fwReq.GetRequestStream(); //得到FTP上传数据流
                     readFile = fs.Read(readCache, 0, buffLength); //从第一个数据开始读取
                     long count = 0;
                     while (readFile != 0) //只要读取到末尾
@@ -105,6 +106,10 @@ namespace CommUtils
                 catch (Exception ex) 
                 {
                     throw ex;
+                }
+                finally
+                {
+                    uploadstream?.Close();//失败时也关闭上传流
                 }
             }            
         }
@@ -128,6 +133,8 @@ namespace CommUtils
             }
 
             FileStream outputStream = null;
+            FtpWebResponse response = null;
+            Stream ftpStream = null;
             try
             {
                 StartDownLoad?.Invoke();
@@ -138,8 +145,8 @@ namespace CommUtils
                 reqFTP.Method = WebRequestMethods.Ftp.DownloadFile;
                 reqFTP.UseBinary = true;
 
-                FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
-                Stream ftpStream = response.GetResponseStream();
+                response = (FtpWebResponse)reqFTP.GetResponse();
+                ftpStream = response.GetResponseStream();
                 long contentLength = response.ContentLength;
                 int bufferSize = buffLength;
                 int readCount;
@@ -163,6 +170,8 @@ namespace CommUtils
             }
             catch (Exception ex)
             {
+                ftpStream?.Close();
+                response?.Close();
                 outputStream?.Close();
                 File.Delete(savefilepath);
                 throw new Exception(ex.Message);
@@ -180,6 +189,7 @@ namespace CommUtils
         /// <param name="fileName">文件名</param>
         public void Delete(string address, string user, string pwd, string fileName)
         {
+            FtpWebResponse response = null;
             try
             {
                 StartDelete?.Invoke();
@@ -188,7 +198,7 @@ namespace CommUtils
                 reqFTP.Method = WebRequestMethods.Ftp.DeleteFile;
                 reqFTP.KeepAlive = false;
                 string result = String.Empty;
-                FtpWebResponse response = (FtpWebResponse)reqFTP.GetResponse();
+                response = (FtpWebResponse)reqFTP.GetResponse();
                 long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
                 StreamReader sr = new StreamReader(datastream);
@@ -201,6 +211,10 @@ namespace CommUtils
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                response?.Close();
             }
 
         }
@@ -220,6 +234,8 @@ namespace CommUtils
         public List<string> GetFileDirctoryList(string address, string user, string pwd, int ListType, bool Detail, string Keyword)
         {
             var FileDirctoryList = new List<string>();
+            WebResponse reqResponse = null;
+            StreamReader sr = null;
             try 
             {
                 StartGetFileDirctoryList?.Invoke();
@@ -230,15 +246,17 @@ namespace CommUtils
                 else reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;//列出文件或文件夹名;用NLIST来取得文件或文件夹列表,只是名称列表。
                
                 //提取响应
-                WebResponse reqResponse = reqFTP.GetResponse();
-                StreamReader sr = new StreamReader(reqResponse.GetResponseStream());
+                reqResponse = reqFTP.GetResponse();
+                sr = new StreamReader(reqResponse.GetResponseStream());
                 string row = sr.ReadLine();
                 while (row != null)
                 {
                     #region 关键字查询
+                    //详细列表中目录行以d开头(Unix)或含<DIR>(Windows)，名称列表中含.的是文件
+                    bool isFile = Detail ? !(row.StartsWith("d") || row.Contains("<DIR>")) : row.Contains(".");
                     if (ListType == 1)//文件列表
                     {
-                        if (row.Contains("."))
+                        if (isFile)
                         {
                             if (Keyword.Trim() == "*.*" || Keyword.Trim() == "")
                             {
@@ -255,7 +273,7 @@ namespace CommUtils
                     }
                     else if(ListType == 2)//文件夹列表
                     {
-                        if (!row.Contains("."))
+                        if (!isFile)
                         {
                             if (Keyword.Trim() == "*" || Keyword.Trim() == "")
                             {
@@ -288,6 +306,8 @@ namespace CommUtils
             }
             finally
             {
+                sr?.Close();
+                reqResponse?.Close();
                 FinishGetFileDirctoryList?.Invoke();
             }
         }
@@ -409,6 +429,7 @@ namespace CommUtils
         /// <param name="urlpath">待删除目录</param>
         public void RemoveDirectory(string address, string user, string pwd, string urlpath)
         {
+            FtpWebResponse response = null;
             try
             {
                 string uri = address + "/" + urlpath; //path为待删除目录，如果是第一层目录就直接写目录名。如果在第二层目录就要写path="目录1/目录2"以此类推  
@@ -417,7 +438,7 @@ namespace CommUtils
                 request.KeepAlive = false;
                 request.Method = WebRequestMethods.Ftp.RemoveDirectory;//指定执行什么命令  
                 string result = String.Empty;
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                response = (FtpWebResponse)request.GetResponse();
                 long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
                 StreamReader sr = new StreamReader(datastream);
@@ -429,6 +450,10 @@ namespace CommUtils
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                response?.Close();
             }
         }
         #endregion

@@ -104,11 +104,12 @@ namespace CommUtils
             StartUpload?.Invoke();
             int contentLen;
             FileStream fs = fileOne.OpenRead();
+            Stream strm = null;
             try
             {
                 // Opening the request stream connects, logs in and sends STOR, so connection and
                 // login errors are thrown here.
-                Stream strm = ftpRequest.GetRequestStream();
+                strm = ftpRequest.GetRequestStream();
                 contentLen = fs.Read(buff, 0, buffLength);
                 long totalBytes = 0;
                 //上传
@@ -138,6 +139,12 @@ namespace CommUtils
                 // failure.
                 throw ex;
             }
+            finally
+            {
+                //失败时也关闭流
+                strm?.Close();
+                fs.Close();
+            }
         }
         #endregion
 
@@ -161,6 +168,8 @@ namespace CommUtils
                 File.Delete(savefilepath);
             }
             FileStream outputStream = null;
+            FtpWebResponse res = null;
+            Stream downloadStream = null;
             try
             {
                 // StartDownLoad fires before the local file is created or the server is contacted.
@@ -173,8 +182,8 @@ namespace CommUtils
                 reqFTP.UseBinary = true;
                 // GetResponse sends RETR. A failing server reply surfaces here as a WebException,
                 // which the catch below handles.
-                FtpWebResponse res = (FtpWebResponse)reqFTP.GetResponse();
-                Stream downloadStream = res.GetResponseStream();
+                res = (FtpWebResponse)reqFTP.GetResponse();
+                downloadStream = res.GetResponseStream();
                 // Whatever the response reports as its length is passed unchanged as the total to
                 // each DownLoadState call.
                 long CallLength = res.ContentLength;
@@ -201,8 +210,10 @@ namespace CommUtils
             }
             catch (Exception ex)
             {
-                // The partial local file is closed and removed. A new Exception carrying only the
+                // The streams and the response are closed, and the partial local file removed. A new Exception carrying only the
                 // message is thrown, so the original exception type and stack trace do not reach the caller.
+                downloadStream?.Close();
+                res?.Close();
                 outputStream?.Close();
                 File.Delete(savefilepath);
                 throw new Exception(ex.Message);
@@ -303,6 +314,7 @@ namespace CommUtils
         /// <param name="fileName">ftp上文件名.例如：311/311.rar</param>
         public void Delete(string address, string user, string pwd, string fileName)
         {
+            FtpWebResponse response = null;
             try
             {
                 // StartDelete fires before the request is built. FinishDelete fires only after a
@@ -314,7 +326,7 @@ namespace CommUtils
                 ftpWebRequest.Method = WebRequestMethods.Ftp.DeleteFile;
                 ftpWebRequest.KeepAlive = false;
                 string result = string.Empty;
-                FtpWebResponse response = (FtpWebResponse)ftpWebRequest.GetResponse();
+                response = (FtpWebResponse)ftpWebRequest.GetResponse();
                 long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
                 StreamReader sr = new StreamReader(datastream);
@@ -331,6 +343,10 @@ namespace CommUtils
 
                 // The same exception object is passed on. FinishDelete is not called on failure.
                 throw ex;
+            }
+            finally
+            {
+                response?.Close();
             }
 
         }
@@ -351,6 +367,8 @@ namespace CommUtils
         public List<string> GetFileDirctoryList(string address, string user, string pwd, int ListType, bool Detail, string Keyword)
         {
             var listStr = new List<string>();
+            WebResponse response = null;
+            StreamReader reader = null;
             try
             {
                 // StartGetFileDirctoryList fires here, and FinishGetFileDirctoryList fires in the
@@ -362,7 +380,7 @@ namespace CommUtils
                 reqFTP = (FtpWebRequest)WebRequest.Create(new Uri(address));
                 reqFTP.Credentials = new NetworkCredential(user, pwd);
                 // When Detail is true, LIST returns one server-formatted line per entry, and the
-                // dot and keyword tests below then run on that whole line. When it is false, NLST
+                // keyword test below then runs on that whole line. When it is false, NLST
                 // returns bare names.
                 if (Detail)
                     reqFTP.Method = WebRequestMethods.Ftp.ListDirectoryDetails;//详细显示
@@ -370,20 +388,22 @@ namespace CommUtils
                     reqFTP.Method = WebRequestMethods.Ftp.ListDirectory;//显示文件名称（以回车换行）。显示子目录需递归
                 // No UseBinary or KeepAlive setting is made here, so both keep their FtpWebRequest
                 // defaults.
-                WebResponse response = reqFTP.GetResponse();
-                StreamReader reader = new StreamReader(response.GetResponseStream());
+                response = reqFTP.GetResponse();
+                reader = new StreamReader(response.GetResponseStream());
                 string line = reader.ReadLine();
                 while (line != null)
 
                 {
-                    // An entry counts as a file when its line contains a dot and as a directory
-                    // when it does not. "222.doc" is a file and "306" is a directory. ListType 3
-                    // keeps every line, and any other value returns an empty list. Keyword must
-                    // not be null for types 1 and 2, because Trim is called on it.
+                    // A detail line is a directory when it starts with "d" (Unix) or holds <DIR>
+                    // (Windows). A bare name counts as a file when it contains a dot and as a
+                    // directory when it does not: "222.doc" is a file and "306" is a directory.
+                    // ListType 3 keeps every line, and any other value returns an empty list.
+                    // Keyword must not be null for types 1 and 2, because Trim is called on it.
+                    bool isFile = Detail ? !(line.StartsWith("d") || line.Contains("<DIR>")) : line.Contains(".");
                     if (ListType == 1)//文件
                     {
                         //xxx.rar
-                        if (line.Contains("."))
+                        if (isFile)
                         {
                             //关键字不做处理
                             if (Keyword.Trim() == "*.*" || Keyword.Trim() == "")
@@ -403,7 +423,7 @@ namespace CommUtils
                     else if (ListType == 2)//目录
                     {
                         //306
-                        if (!line.Contains("."))
+                        if (!isFile)
                         {
                             //关键字为*或空不做处理
                             if (Keyword.Trim() == "*" || Keyword.Trim() == "")
@@ -440,6 +460,8 @@ namespace CommUtils
             }
             finally
             {
+                reader?.Close();
+                response?.Close();
                 FinishGetFileDirctoryList?.Invoke();
             }
         }
@@ -482,6 +504,7 @@ namespace CommUtils
         /// <param name="urlpath"></param>
         public void RemoveDirectory(string address, string user, string pwd, string urlpath)
         {
+            FtpWebResponse response = null;
             try
             {
                 // Sends RMD for address/urlpath. As with Delete, the reply body is read and
@@ -492,7 +515,7 @@ namespace CommUtils
                 ftpWebRequest.KeepAlive = false;
                 ftpWebRequest.Method = WebRequestMethods.Ftp.RemoveDirectory;
                 string result = string.Empty;
-                FtpWebResponse response = (FtpWebResponse)ftpWebRequest.GetResponse();
+                response = (FtpWebResponse)ftpWebRequest.GetResponse();
                 long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
                 StreamReader sr = new StreamReader(datastream);
@@ -505,6 +528,10 @@ namespace CommUtils
             {
 
                 throw ex;
+            }
+            finally
+            {
+                response?.Close();
             }
         }
         #endregion

@@ -80,6 +80,8 @@ namespace CommUtils
             // The text is centered by offsetting half the spare space. At width 132, a glyph 50
             // wide starts at x = 41.
             g.Dispose();
+            brush.Dispose();
+            f.Dispose();
             return img;
         }
         /// <summary>
@@ -119,7 +121,7 @@ namespace CommUtils
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    strValidateCode += str[NextSecure(ro, i, str.Length)];
+                    strValidateCode += str[NextSecure(ro, 0, str.Length)];
                 }
             }
 
@@ -149,7 +151,8 @@ namespace CommUtils
                 int x2 = rndNum.Next(iWidth);
                 int y2 = rndNum.Next(iHeight);
                 System.Drawing.Color drawColor = color[rndNum.Next(color.Length)];//确定线的颜色  
-                gCode.DrawLine(new System.Drawing.Pen(drawColor), x1, y1, x2, y2);
+                using (var pen = new System.Drawing.Pen(drawColor))
+                    gCode.DrawLine(pen, x1, y1, x2, y2);
             }
 
 
@@ -162,7 +165,9 @@ namespace CommUtils
                 System.Drawing.Color drawColor = color[rndNum.Next(color.Length)];//确定字的颜色  
                 // Each character gets a random font and color, placed at x = 0, 19, 38 and 57 with
                 // y = 8.
-                gCode.DrawString(Code[i].ToString(), drawFont, new System.Drawing.SolidBrush(drawColor), i * 19, 8);//将每一个验证码数字写在图像上  
+                using (var drawBrush = new System.Drawing.SolidBrush(drawColor))
+                    gCode.DrawString(Code[i].ToString(), drawFont, drawBrush, i * 19, 8);//将每一个验证码数字写在图像上  
+                drawFont.Dispose();
             }
 
             //噪点  

@@ -17,7 +17,9 @@ namespace CommUtils
             byte[] rgbIV = { 0x12, 0x34, 0x56, 0x78, 0x90, 0xAB, 0xCD, 0xEF };
             try
             {
-                rgbKey = System.Text.Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8));
+                //DES密钥为8个字节，非ASCII字符的UTF8字节多于8个时只取前8个
+                rgbKey = new byte[8];
+                Array.Copy(System.Text.Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8)), rgbKey, 8);
 
                 DESCryptoServiceProvider dCSP = new DESCryptoServiceProvider();
                 byte[] inputByteArray = System.Text.Encoding.UTF8.GetBytes(inputString);
@@ -47,7 +49,8 @@ namespace CommUtils
             byte[] inputByteArray = new byte[inputString.Length];
             try
             {
-                rgbKey = System.Text.Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8));
+                rgbKey = new byte[8];
+                Array.Copy(System.Text.Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8)), rgbKey, 8);
                 DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider();
                 inputByteArray = Convert.FromBase64String(inputString);
                 System.IO.MemoryStream mStream = new System.IO.MemoryStream();

@@ -25,35 +25,36 @@ namespace CommUtils
         /// <param name="传入模板参数对象">对象,需要保证对象属性名称和标签的参数一样</param>
         public void PrintLabelByObject(string 模板路径, object 传入模板参数对象)
         {
-            Report report = Report.FromFile(模板路径);
-            report.StartReport += Report_StartReport;
-            report.FinishReport += Report_FinishReport;
-            if (Password != string.Empty)
-                report.Password = Password;
-            var paramters = report.Parameters;
-            if (传入模板参数对象 != null)
+            using (Report report = Report.FromFile(模板路径))
             {
-                Type transB = 传入模板参数对象.GetType();
-                PropertyInfo[] infos = transB.GetProperties();
-                foreach (FastReport.Data.Parameter item in paramters)
+                report.StartReport += Report_StartReport;
+                report.FinishReport += Report_FinishReport;
+                if (Password != string.Empty)
+                    report.Password = Password;
+                var paramters = report.Parameters;
+                if (传入模板参数对象 != null)
                 {
-                    foreach (PropertyInfo p in infos)
+                    Type transB = 传入模板参数对象.GetType();
+                    PropertyInfo[] infos = transB.GetProperties();
+                    foreach (FastReport.Data.Parameter item in paramters)
                     {
-                        if (item.Name.ToUpper() == p.Name.ToUpper())
+                        foreach (PropertyInfo p in infos)
                         {
-                            report.SetParameterValue(item.Name, p.GetValue(传入模板参数对象, null));
+                            if (item.Name.ToUpper() == p.Name.ToUpper())
+                            {
+                                report.SetParameterValue(item.Name, p.GetValue(传入模板参数对象, null));
+                            }
                         }
                     }
                 }
-            }
-            report.Prepare();
+                report.Prepare();
             
-            report.PrintSettings.ShowDialog = false;
-            if (PrinterName != string.Empty)
-                report.PrintSettings.Printer = PrinterName;
-            report.PrintSettings.Copies = Copies;
-            report.Print();
-            report.Dispose();
+                report.PrintSettings.ShowDialog = false;
+                if (PrinterName != string.Empty)
+                    report.PrintSettings.Printer = PrinterName;
+                report.PrintSettings.Copies = Copies;
+                report.Print();
+            }
         }
 
     
@@ -65,37 +66,38 @@ namespace CommUtils
         /// <param name="OBJ">包含参数的对象</param>
         public void PrintReportByDataSet(string frpPath, System.Data.DataSet dataset, object OBJ = null)
         {
-            Report report = Report.FromFile(frpPath);
-            report.StartReport += Report_StartReport;
-            report.FinishReport += Report_FinishReport;
-            if (Password != string.Empty)
-                report.Password = Password;
-            var paramters = report.Parameters;
-            if (OBJ != null)
+            using (Report report = Report.FromFile(frpPath))
             {
-                Type transB = OBJ.GetType();
-                PropertyInfo[] infos = transB.GetProperties();
-                foreach (FastReport.Data.Parameter item in paramters)
+                report.StartReport += Report_StartReport;
+                report.FinishReport += Report_FinishReport;
+                if (Password != string.Empty)
+                    report.Password = Password;
+                var paramters = report.Parameters;
+                if (OBJ != null)
                 {
-                    foreach (PropertyInfo p in infos)
+                    Type transB = OBJ.GetType();
+                    PropertyInfo[] infos = transB.GetProperties();
+                    foreach (FastReport.Data.Parameter item in paramters)
                     {
-                        if (item.Name.ToUpper() == p.Name.ToUpper())
+                        foreach (PropertyInfo p in infos)
                         {
-                            report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            if (item.Name.ToUpper() == p.Name.ToUpper())
+                            {
+                                report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            }
                         }
                     }
                 }
-            }
-            report.RegisterData(dataset);
+                report.RegisterData(dataset);
           
-            report.Prepare();
-            report.PrintSettings.ShowDialog = false;
-            if (PrinterName != string.Empty)
-                report.PrintSettings.Printer = PrinterName;
-            report.PrintSettings.Copies = Copies;
-            report.Print();
+                report.Prepare();
+                report.PrintSettings.ShowDialog = false;
+                if (PrinterName != string.Empty)
+                    report.PrintSettings.Printer = PrinterName;
+                report.PrintSettings.Copies = Copies;
+                report.Print();
 
-            report.Dispose();
+            }
         }
 
         /// <summary>
@@ -106,31 +108,32 @@ namespace CommUtils
         /// <param name="PdfFilePath">导出PDF的路径</param>
         public void ExportLabelToPDFByObject(string frpPath, object OBJ, string PdfFilePath)
         {
-            Report report = Report.FromFile(frpPath);
-            report.StartReport += Report_StartReport;
-            report.FinishReport += Report_FinishReport;
-            if (Password != string.Empty)
-                report.Password = Password;
-            var paramters = report.Parameters;
-            if (OBJ != null)
+            using (Report report = Report.FromFile(frpPath))
             {
-                Type transB = OBJ.GetType();
-                PropertyInfo[] infos = transB.GetProperties();
-                foreach (FastReport.Data.Parameter item in paramters)
+                report.StartReport += Report_StartReport;
+                report.FinishReport += Report_FinishReport;
+                if (Password != string.Empty)
+                    report.Password = Password;
+                var paramters = report.Parameters;
+                if (OBJ != null)
                 {
-                    foreach (PropertyInfo p in infos)
+                    Type transB = OBJ.GetType();
+                    PropertyInfo[] infos = transB.GetProperties();
+                    foreach (FastReport.Data.Parameter item in paramters)
                     {
-                        if (item.Name.ToUpper() == p.Name.ToUpper())
+                        foreach (PropertyInfo p in infos)
                         {
-                            report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            if (item.Name.ToUpper() == p.Name.ToUpper())
+                            {
+                                report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            }
                         }
                     }
                 }
+                report.Prepare();
+                PDFExport pdfexport = new PDFExport();
+                report.Export(pdfexport, PdfFilePath);
             }
-            report.Prepare();
-            PDFExport pdfexport = new PDFExport();
-            report.Export(pdfexport, PdfFilePath);
-            report.Dispose();
         }
 
         /// <summary>
@@ -142,33 +145,34 @@ namespace CommUtils
         /// <param name="OBJ"></param>
         public void ExportReportToPDFByDataSet(string frpPath, string PdfFilePath, System.Data.DataSet dataset, object OBJ = null)
         {
-            Report report = Report.FromFile(frpPath);
-            report.StartReport += Report_StartReport;
-            report.FinishReport += Report_FinishReport;
-            if (Password != string.Empty)
-                report.Password = Password;
-            var paramters = report.Parameters;
-            if (OBJ != null)
+            using (Report report = Report.FromFile(frpPath))
             {
-                Type transB = OBJ.GetType();
-                PropertyInfo[] infos = transB.GetProperties();
-                foreach (FastReport.Data.Parameter item in paramters)
+                report.StartReport += Report_StartReport;
+                report.FinishReport += Report_FinishReport;
+                if (Password != string.Empty)
+                    report.Password = Password;
+                var paramters = report.Parameters;
+                if (OBJ != null)
                 {
-                    foreach (PropertyInfo p in infos)
+                    Type transB = OBJ.GetType();
+                    PropertyInfo[] infos = transB.GetProperties();
+                    foreach (FastReport.Data.Parameter item in paramters)
                     {
-                        if (item.Name.ToUpper() == p.Name.ToUpper())
+                        foreach (PropertyInfo p in infos)
                         {
-                            report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            if (item.Name.ToUpper() == p.Name.ToUpper())
+                            {
+                                report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            }
                         }
                     }
                 }
+                report.RegisterData(dataset);
+                report.PrintSettings.Copies = Copies;
+                report.Prepare();
+                PDFExport pdfexport = new PDFExport();
+                report.Export(pdfexport, PdfFilePath);
             }
-            report.RegisterData(dataset);
-            report.PrintSettings.Copies = Copies;
-            report.Prepare();
-            PDFExport pdfexport = new PDFExport();
-            report.Export(pdfexport, PdfFilePath);
-            report.Dispose();
         }
 
         /// <summary>
@@ -179,34 +183,35 @@ namespace CommUtils
         /// <param name="ImageFilePath">图像导出路径</param>
         public void ExportLabelToImageByObject(string frpPath, object OBJ, string ImageFilePath)
         {
-            Report report = Report.FromFile(frpPath);
-            report.StartReport += Report_StartReport;
-            report.FinishReport += Report_FinishReport;
-            if (Password != string.Empty)
-                report.Password = Password;
-            var paramters = report.Parameters;
-            if (OBJ != null)
+            using (Report report = Report.FromFile(frpPath))
             {
-                Type transB = OBJ.GetType();
-                PropertyInfo[] infos = transB.GetProperties();
-
-                foreach (FastReport.Data.Parameter item in paramters)
+                report.StartReport += Report_StartReport;
+                report.FinishReport += Report_FinishReport;
+                if (Password != string.Empty)
+                    report.Password = Password;
+                var paramters = report.Parameters;
+                if (OBJ != null)
                 {
-                    foreach (PropertyInfo p in infos)
+                    Type transB = OBJ.GetType();
+                    PropertyInfo[] infos = transB.GetProperties();
+
+                    foreach (FastReport.Data.Parameter item in paramters)
                     {
-                        if (item.Name.ToUpper() == p.Name.ToUpper())
+                        foreach (PropertyInfo p in infos)
                         {
-                            report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            if (item.Name.ToUpper() == p.Name.ToUpper())
+                            {
+                                report.SetParameterValue(item.Name, p.GetValue(OBJ, null));
+                            }
                         }
                     }
                 }
-            }
             
-            report.Prepare();
-            ImageExport imageExport = new ImageExport();
-            imageExport.ImageFormat = GetImageFormat(ImageFilePath);
-            report.Export(imageExport, ImageFilePath);
-            report.Dispose();
+                report.Prepare();
+                ImageExport imageExport = new ImageExport();
+                imageExport.ImageFormat = GetImageFormat(ImageFilePath);
+                report.Export(imageExport, ImageFilePath);
+            }
         }
 
         private ImageExportFormat GetImageFormat(string file)

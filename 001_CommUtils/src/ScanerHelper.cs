@@ -40,15 +40,20 @@ namespace CommUtils
             {
                 //开始扫描
                 StartScaner?.Invoke();
-                //连接到设备的扫描仪 
-                Device device = deviceInfo.Connect();
-                Item item = device.Items[1];
-                ImageFile imageFile = (ImageFile)item.Transfer(GetImageFormat(存放图片的路径));
-                //扫描后保存文件
-                imageFile.SaveFile(存放图片的路径);
-
-                //扫描结束
-                StopScaner?.Invoke();
+                try
+                {
+                    //连接到设备的扫描仪 
+                    Device device = deviceInfo.Connect();
+                    Item item = device.Items[1];
+                    ImageFile imageFile = (ImageFile)item.Transfer(GetImageFormat(存放图片的路径));
+                    //扫描后保存文件
+                    imageFile.SaveFile(存放图片的路径);
+                }
+                finally
+                {
+                    //扫描结束
+                    StopScaner?.Invoke();
+                }
             }
         }
         public void GetImageStream(System.Drawing.Imaging.ImageFormat 图片格式,out System.IO.Stream stream)
@@ -97,17 +102,24 @@ namespace CommUtils
 
                 //开始扫描
                 StartScaner?.Invoke();
-                //连接到设备的扫描仪 
-                Device device = deviceInfo.Connect();
-                Item item = device.Items[1];
-                ImageFile img = (ImageFile)item.Transfer(dic);
-                byte[] bytes = (byte[])img.FileData.BinaryData;
-                System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-                memoryStream.Write(bytes, 0, bytes.Length);
-                memoryStream.Flush();
-                stream = memoryStream;
-                //扫描结束
-                StopScaner?.Invoke();
+                try
+                {
+                    //连接到设备的扫描仪 
+                    Device device = deviceInfo.Connect();
+                    Item item = device.Items[1];
+                    ImageFile img = (ImageFile)item.Transfer(dic);
+                    byte[] bytes = (byte[])img.FileData.BinaryData;
+                    System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
+                    memoryStream.Write(bytes, 0, bytes.Length);
+                    memoryStream.Flush();
+                    memoryStream.Position = 0;//从头读取
+                    stream = memoryStream;
+                }
+                finally
+                {
+                    //扫描结束
+                    StopScaner?.Invoke();
+                }
             }
         }
 
@@ -159,7 +171,7 @@ namespace CommUtils
             {
                 format = "{B96B3CB0-0728-11D3-9D7B-0000F81EF32E}";
             }
-            else if (file.ToLower().EndsWith("tiff"))
+            else if (file.ToLower().EndsWith("tiff") || file.ToLower().EndsWith("tif"))
             {
                 format = "{B96B3CB1-0728-11D3-9D7B-0000F81EF32E}";
             }

@@ -21,13 +21,14 @@ namespace CommUtils
                 System.IO.File.Delete(path);
             }
             FileStream fstream = new FileStream(path, FileMode.Create); //创建文件流存储
-            StreamWriter writer = new StreamWriter(fstream);
-            JsonSerializer js = new JsonSerializer();// 创建序列器  
-            // Default serializer settings write no type names, so the concrete type must be
-            // supplied again when reading. Closing the writer also flushes and closes the file
-            // stream.
-            js.Serialize(writer, o);
-            writer.Close();
+            using (StreamWriter writer = new StreamWriter(fstream))
+            {
+                JsonSerializer js = new JsonSerializer();// 创建序列器  
+                // Default serializer settings write no type names, so the concrete type must be
+                // supplied again when reading. Closing the writer, also when Serialize throws,
+                // flushes and closes the file stream.
+                js.Serialize(writer, o);
+            }
         }
 
         /// <summary>
@@ -44,11 +45,12 @@ namespace CommUtils
                 return default(T);
             }
             FileStream fstream = new FileStream(path, FileMode.Open);
-            StreamReader reader = new StreamReader(fstream);
-            JsonSerializer js = new JsonSerializer();// 创建序列反序化  
-            T o = (T)js.Deserialize(reader, typeof(T));
-            reader.Close();
-            return  o;
+            using (StreamReader reader = new StreamReader(fstream))
+            {
+                JsonSerializer js = new JsonSerializer();// 创建序列反序化  
+                T o = (T)js.Deserialize(reader, typeof(T));
+                return  o;
+            }
         }
     }
 }

@@ -165,8 +165,8 @@ namespace CommUtils
                 {
                     result = mng.Properties["Model"].Value.ToString();
                 }
-                mngCollection = null;
-                mngClass = null;
+                mngCollection.Dispose();
+                mngClass.Dispose();
 
                 return result;
             }
@@ -193,8 +193,8 @@ namespace CommUtils
                     // last ProcessorId enumerated is kept.
                     result = mng.Properties["ProcessorId"].Value.ToString();
                 }
-                mngCollection = null;
-                mngClass = null;
+                mngCollection.Dispose();
+                mngClass.Dispose();
 
                 return result;
             }
@@ -220,8 +220,8 @@ namespace CommUtils
                     // The indexer reads the property value, a string such as "x64-based PC".
                     result = mng["SystemType"].ToString();
                 }
-                mngCollection = null;
-                mngClass = null;
+                mngCollection.Dispose();
+                mngClass.Dispose();
 
                 return result;
             }
@@ -247,6 +247,7 @@ namespace CommUtils
                 {
                     result = mo["PartComponent"].ToString();
                 }
+                mos.Dispose();
 
                 mos = new ManagementObjectSearcher("root\\CIMV2", "SELECT Caption FROM Win32_OperatingSystem");
 
@@ -254,6 +255,7 @@ namespace CommUtils
                 {
                     result = mo["Caption"].ToString();
                 }
+                mos.Dispose();
                 return result;
             }
             catch
@@ -280,8 +282,8 @@ namespace CommUtils
                     // "17179869184" for 16 GiB.
                     result = mng["TotalPhysicalMemory"].ToString();
                 }
-                mngCollection = null;
-                mngClass = null;
+                mngCollection.Dispose();
+                mngClass.Dispose();
 
                 return result;
             }
@@ -309,6 +311,8 @@ namespace CommUtils
                     // there is no instance.
                     break;
                 }
+                mngCollection.Dispose();
+                mngClass.Dispose();
 
                 return strID;
             }
@@ -333,6 +337,7 @@ namespace CommUtils
             // this line throw.
             RegistryKey root = OpenRegistryPath(Registry.LocalMachine, "/software/microsoft/windows/currentversion/explorer/shell folders");
             string str = root.GetValue("Common Desktop").ToString();
+            root.Close();
             return str;
         }
         private static RegistryKey OpenRegistryPath(RegistryKey root, string s)
@@ -341,10 +346,14 @@ namespace CommUtils
             // including the last, ends in a separator. Each pass opens one segment read-only and
             // removes it; "/a/b" becomes "a/b/", opens a, then b, and stops when the string is
             // empty. If a segment is missing, OpenSubKey returns null and the next pass throws.
+            // Each key opened on the way is closed once the next one is open.
+            RegistryKey start = root;
             s = s.Remove(0, 1) + "/";
             while (s.IndexOf("/") != -1)
             {
+                RegistryKey parent = root;
                 root = root.OpenSubKey(s.Substring(0, s.IndexOf("/")));
+                if (parent != start) parent.Close();
                 s = s.Remove(0, s.IndexOf("/") + 1);
             }
             return root;
@@ -359,6 +368,7 @@ namespace CommUtils
             // "Common Startup" holds the all-users startup folder path. It is read the same way as
             // the desktop path and fails the same way if absent.
             string str = root.GetValue("Common Startup").ToString();
+            root.Close();
             return str;
         }
 
@@ -372,9 +382,9 @@ namespace CommUtils
             try
             {
                 IPHostEntry ipHostEntry = Dns.GetHostEntry(Dns.GetHostName());
-                // Element 0 of the host entry's address list is returned whatever its address
-                // family, and a failure returns "unknown".
-                IPAddress IpAddr = ipHostEntry.AddressList[0];
+                // The first IPv6 address of the host entry is returned; none, or a failure,
+                // returns "unknown".
+                IPAddress IpAddr = ipHostEntry.AddressList.First(a => a.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6);
                 result = IpAddr.ToString();
                 return result;
             }

@@ -266,8 +266,8 @@ namespace CommUtils
         public Speaker CreateSpeaker(Speaker model)
         {
             StringBuilder stringBuilder = new StringBuilder();
-            // Values are inserted exactly as given, so they must already be valid XML text; a
-            // literal & or < in Words breaks the document.
+            // Attribute values are inserted exactly as given, so they must already be valid XML
+            // text; Words is escaped, so a literal & or < in it is spoken as written.
             var voicename = "<voice name=\"" + model.SpeakName + "\">";
             stringBuilder.AppendLine(voicename);
             if (!string.IsNullOrEmpty(model.Style))
@@ -286,7 +286,7 @@ namespace CommUtils
             // With the defaults this line is <prosody rate="1.0"  pitch="1.0">.
             var prosodyname = "<prosody rate=\"" + model.SpeedValue + "\"  pitch=\"" + model.ToneValue + "\">";
             stringBuilder.AppendLine(prosodyname);
-            stringBuilder.AppendLine(model.Words);
+            stringBuilder.AppendLine(System.Security.SecurityElement.Escape(model.Words));
             stringBuilder.AppendLine(@"</prosody>");
             // The same Style test as the opening element keeps express-as balanced, and the
             // closing tags mirror the openings in reverse order.

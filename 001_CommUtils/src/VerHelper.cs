@@ -27,17 +27,20 @@ namespace CommUtils
         /// <param name="savefilepath"></param>
         public void GetAssemblies(string uri, string savefilepath)
         {
+            HttpWebResponse httpWebResponse = null;
+            Stream HttpStreamResponse = null;
+            Stream StreamLocal = null;
             try
             {
                 StartDownLoad?.Invoke();
 
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(uri);
-                HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+                httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
                 // ContentLength is -1 when the server sends no length, so progress handlers must
                 // accept a negative total.
                 long FileLength = httpWebResponse.ContentLength;//获取下载文件的大小
-                Stream HttpStreamResponse = httpWebResponse.GetResponseStream();//获取相应流
-                Stream StreamLocal = new FileStream(savefilepath, FileMode.Create);//创建本地文件写入流  
+                HttpStreamResponse = httpWebResponse.GetResponseStream();//获取相应流
+                StreamLocal = new FileStream(savefilepath, FileMode.Create);//创建本地文件写入流  
                 long LengthDownloadedData = 0;//已经下载数据大小
                 byte[] ByteStream = new byte[1024];//每次写入1024个字节，就是1Kb
                 int BufferRead = HttpStreamResponse.Read(ByteStream, 0, ByteStream.Length);//读取流
@@ -60,6 +63,12 @@ namespace CommUtils
                 // The exception is rethrown with its stack intact, and FinishDownLoad is not
                 // raised on failure.
                 throw;
+            }
+            finally
+            {
+                StreamLocal?.Close();
+                HttpStreamResponse?.Close();
+                httpWebResponse?.Close();
             }
         }
 

@@ -16,12 +16,15 @@ namespace CommUtils
             try
             {
                 wavToMp3Start?.Invoke();
-                Process lamepro = new Process();
-                lamepro.StartInfo.FileName = lamepath;//lame.exe
-                lamepro.StartInfo.UseShellExecute = false;
-                lamepro.StartInfo.Arguments = string.Format("-b 128 \"{0}\" \"{1}\"", infile, outfile);
-                lamepro.StartInfo.CreateNoWindow = true;
-                lamepro.Start();
+                using (Process lamepro = new Process())
+                {
+                    lamepro.StartInfo.FileName = lamepath;//lame.exe
+                    lamepro.StartInfo.UseShellExecute = false;
+                    lamepro.StartInfo.Arguments = string.Format("-b 128 \"{0}\" \"{1}\"", infile, outfile);
+                    lamepro.StartInfo.CreateNoWindow = true;
+                    lamepro.Start();
+                    lamepro.WaitForExit();//等mp3写完
+                }
             }
             catch (System.Exception ex)
             {
