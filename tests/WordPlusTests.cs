@@ -54,6 +54,7 @@ namespace Tests
             var mp3 = Path.Combine(dir, "one.mp3");
             Assert.True(new ReadAloud().Manger("你好，世界。", mp3, "zh-CN-XiaoxiaoNeural", 200, "", ""));
             Assert.True(CommUtils.AudioInfor.GetTotalTime(mp3).TotalSeconds > 0.3);
+            Assert.True(new ReadAloud().Manger("A&B<C>", Path.Combine(dir, "marks.mp3"), "zh-CN-XiaoxiaoNeural", 200, "", ""));
             Thread.Sleep(200);
             lock (requests)
                 Assert.Contains("voice=zh-CN-XiaoxiaoNeural length=6", requests);
@@ -65,11 +66,13 @@ namespace Tests
             var paragraph = string.Concat(Enumerable.Repeat("这是一个用来测试的句子。", 10));
             var text = string.Join("\r\n", Enumerable.Repeat(paragraph, 3));
             var mp3 = Path.Combine(dir, "joined.mp3");
+            File.WriteAllBytes(mp3, new byte[4 << 20]);
             var states = new List<string>();
             var read = new ReadAloud { CreateAudioState = (done, all) => states.Add(done + "/" + all) };
             Assert.True(read.Manger(text, mp3, "zh-CN-YunxiNeural", 200, "", ""));
             Assert.Equal(new[] { "1/2", "2/2" }, states);
             Assert.True(CommUtils.AudioInfor.GetTotalTime(mp3).TotalSeconds > 10);
+            Assert.True(new FileInfo(mp3).Length < 4 << 20);
         }
 
         [Fact]
@@ -81,6 +84,7 @@ namespace Tests
             Assert.Contains("七", bySize[2]);
             Assert.Contains("<voice name=\"v\">", bySize[0]);
             Assert.Single(read.Chaifen("一二", "v", 3, "", ""));
+            Assert.Contains("七", read.Chaifen("  一二三四五六七", "v", 3, "", "").Last());
 
             var byParagraph = read.ChaifenByDuanluo("一二三\n\n四五六\n七", "v", 6, "", "");
             Assert.Equal(2, byParagraph.Count);

@@ -126,7 +126,8 @@ namespace WordPlus
         public List<string> Chaifen(string strs, string speaker,int n,string speed,string tone)
         {
             List<string> li = new List<string>();
-            var len = strs.Trim().Length;//获取长度
+            strs = strs.Trim();//长度和截取用同一个去掉首尾空白的字符串
+            var len = strs.Length;//获取长度
             var cishu = len / n;
             if (cishu == 0)
             {
@@ -157,7 +158,7 @@ namespace WordPlus
         /// <returns></returns>
         public string GetSSML(string str, string speaker,string speed,string tone)
         {
-            return GlobleManger.ssmlmodle.Replace("$voice$", speaker).Replace("$content$", str);
+            return GlobleManger.ssmlmodle.Replace("$voice$", speaker).Replace("$content$", System.Security.SecurityElement.Escape(str));
         }
 
         /// <summary>
@@ -209,18 +210,22 @@ namespace WordPlus
                 }
 
                 //合并
-                var output = new System.IO.FileStream(outfile, System.IO.FileMode.OpenOrCreate);
-                CommUtils.AudioMixHelper.CombineMp3ToMp3Finish += () =>
+                using (var output = new System.IO.FileStream(outfile, System.IO.FileMode.Create))
                 {
-                    for (int i = 0; i < temp.Count; i++)
+                    Action deleteTemp = () =>
                     {
-                        if (System.IO.File.Exists(temp[i]))
+                        for (int i = 0; i < temp.Count; i++)
                         {
-                            System.IO.File.Delete(temp[i]);
+                            if (System.IO.File.Exists(temp[i]))
+                            {
+                                System.IO.File.Delete(temp[i]);
+                            }
                         }
-                    }
-                };
-                CommUtils.AudioMixHelper.CombineMp3ToMp3(temp.ToArray(), output);
+                    };
+                    CommUtils.AudioMixHelper.CombineMp3ToMp3Finish += deleteTemp;
+                    CommUtils.AudioMixHelper.CombineMp3ToMp3(temp.ToArray(), output);
+                    CommUtils.AudioMixHelper.CombineMp3ToMp3Finish -= deleteTemp;
+                }
                 return true;
             }
             catch (Exception)

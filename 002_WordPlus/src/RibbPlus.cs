@@ -108,13 +108,13 @@ namespace WordPlus
             }
             audiopath = basepath + string.Format(@"{0}\{1}.mp3", "audio", Guid.NewGuid());
             ReadAloud read = new ReadAloud();
+            ispause = true;//线程启动前就置为合成中，连续点击不会重复合成
             System.Threading.Thread aloud = new System.Threading.Thread(() =>
             {
                 read.CreateAudioState += (a, b) =>
                 {
                     lab_state.Label = $"合成状态:[{a}/{b}]";
                 };
-                ispause = true;
                 bool isok = read.Manger( smml, audiopath, spk, 200, "", "");
                 if (isok)
                 {
@@ -124,6 +124,7 @@ namespace WordPlus
                 else
                 {
                     System.Windows.Forms.MessageBox.Show("合成失败！");
+                    audiopath = "";//没有合成出的文件不能播放
                     ispause = false;
                 }
             });
@@ -177,7 +178,7 @@ namespace WordPlus
             }
             catch (Exception)
             {
-                isplay = "";
+                f();//按钮恢复到未播放的状态
                 System.Windows.Forms.MessageBox.Show("播放出错了,请检查音频输出设备。");
             }
         }
