@@ -233,7 +233,7 @@ namespace CommUtils
             {
                 format = ImageExportFormat.Gif;
             }
-            else if (file.ToLower().EndsWith("tiff"))
+            else if (file.ToLower().EndsWith("tiff") || file.ToLower().EndsWith("tif"))
             {
                 format = ImageExportFormat.Tiff;
             }
