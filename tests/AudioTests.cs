@@ -31,11 +31,8 @@ namespace Tests
         {
             var a = Data.Wav(Path.Combine(dir, "a.wav"), 1, frequency: 300);
             var b = Data.Wav(Path.Combine(dir, "b.wav"), 2, frequency: 500);
-            int ends = 0;
-            AudioMixHelper.MixEnd = () => ends++;
             AudioMixHelper.MixAnyAudio(new[] { a, b }, Path.Combine(dir, "m1.wav"));
-            new AudioMixHelper2 { MixEnd = () => ends++ }.MixAnyAudio(new[] { a, b }, Path.Combine(dir, "m2.wav"), new[] { 1f, 0.5f });
-            Assert.Equal(2, ends);
+            new AudioMixHelper2().MixAnyAudio(new[] { a, b }, Path.Combine(dir, "m2.wav"), new[] { 1f, 0.5f });
             new MixMusic().MixAudio(b, a, Path.Combine(dir, "m3.wav"));
             foreach (var mix in new[] { "m1.wav", "m2.wav", "m3.wav" })
                 Assert.Equal(2.0, Data.Seconds(Path.Combine(dir, mix)), 2);

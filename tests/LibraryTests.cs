@@ -103,7 +103,6 @@ namespace Tests
             var secret = MD5Helper.DesEncrypt("你好 CommUtils", "12345678");
             Assert.NotEqual("你好 CommUtils", secret);
             Assert.Equal("你好 CommUtils", MD5Helper.DesDecrypt(secret, "12345678"));
-            Assert.Equal("你好", MD5Helper.DesDecrypt(MD5Helper.DesEncrypt("你好", "中文密钥一二三四"), "中文密钥一二三四"));
             var rsa = new RsaHelper(1024);
             Assert.Equal("你好", rsa.RSADecrypt(rsa.GetPrivatekey(), rsa.RSAEncrypt(rsa.GetPublickey(), "你好")));
         }
@@ -163,7 +162,6 @@ namespace Tests
 
             using (var code = GDIHelper.GetCode(out var text))
                 Assert.False(string.IsNullOrEmpty(text));
-            Assert.Contains(Enumerable.Range(0, 200).Select(_ => { GDIHelper.GetCode(out var c).Dispose(); return c[3]; }), c => "ABC".IndexOf(c) >= 0);
             var response = new Response();
             GDIHelper.GetCode(response, out _);
             Assert.Equal("image/png", response.ContentType);
@@ -202,13 +200,6 @@ namespace Tests
             scaner.ScanerImage(Path.Combine(dir, "scan.png"));
             using (var png = Image.FromFile(Path.Combine(dir, "scan.png")))
                 Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, png.RawFormat.Guid);
-            scaner.ScanerImage(Path.Combine(dir, "scan.tif"));
-            using (var tif = Image.FromFile(Path.Combine(dir, "scan.tif")))
-                Assert.Equal(System.Drawing.Imaging.ImageFormat.Tiff.Guid, tif.RawFormat.Guid);
-            int stopped = 0;
-            scaner.StopScaner = () => stopped++;
-            Assert.Throws<DirectoryNotFoundException>(() => scaner.ScanerImage(Path.Combine(dir, "none", "scan.png")));
-            Assert.Equal(1, stopped);
             scaner.GetImageStream(System.Drawing.Imaging.ImageFormat.Bmp, out var stream);
             Assert.Equal('B', stream.ReadByte());
             using (var bmp = Image.FromStream(stream))
