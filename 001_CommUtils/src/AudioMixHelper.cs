@@ -97,13 +97,6 @@ namespace CommUtils
         }
         #endregion
 
-        #region 回调
-        private static void Mixer_MixerInputEnded(object sender, SampleProviderEventArgs e)
-        {
-            MixEnd?.Invoke();
-        }
-        #endregion
-
         #region 任意音频格式转wav格式 自动转换
 
         public static Action StartAudioAnyFormatToWAV { get; set; }

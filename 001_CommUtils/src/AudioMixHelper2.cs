@@ -53,12 +53,5 @@ namespace CommUtils
         }
 
         #endregion
-
-        #region 回调
-        private void Mixer_MixerInputEnded(object sender, SampleProviderEventArgs e)
-        {
-            MixEnd?.Invoke();
-        }
-        #endregion
     }
 }

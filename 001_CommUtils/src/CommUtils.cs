@@ -170,13 +170,6 @@ namespace CommUtils
             }
 
         }
-
-
-
-        private void Mixer_MixerInputEnded(object sender, SampleProviderEventArgs e)
-        {
-            MixEnd?.Invoke();
-        }
     }
 
 }

@@ -24,7 +24,7 @@ namespace CommUtils
         /// The collection is static, so every new FontHelper adds the embedded fonts to it again.
         /// </summary>
         static PrivateFontCollection pfc = new PrivateFontCollection();
-        public unsafe FontHelper()
+        public FontHelper()
         {
             Assembly asmbly = Assembly.GetExecutingAssembly();
             foreach (String res in asmbly.GetManifestResourceNames())
