@@ -82,14 +82,14 @@ namespace WordPlus
         /// <summary>
         /// 是否正在合成语音
         /// </summary>
-        bool ispause = false;
+        bool isSynthesizing = false;
         /// <summary>
         /// 播放状态
         /// </summary>
         string isplay = "";//play pause//
         private void btn_create_Click(object sender, RibbonControlEventArgs e)
         {
-            if (ispause)
+            if (isSynthesizing)
             {
                 System.Windows.Forms.MessageBox.Show("语音合成中,请勿重复点击！");
                 return;
@@ -100,32 +100,32 @@ namespace WordPlus
                 return;
             }
 
-            string smml = ThisAddIn.GetDocStrs();
-            if (smml.Trim().Length == 0)
+            string docText = ThisAddIn.GetDocStrs();
+            if (docText.Trim().Length == 0)
             {
                 System.Windows.Forms.MessageBox.Show("文档内容为空,怎么合成呢？");
                 return;
             }
             audiopath = basepath + string.Format(@"{0}\{1}.mp3", "audio", Guid.NewGuid());
             ReadAloud read = new ReadAloud();
-            ispause = true;//线程启动前就置为合成中，连续点击不会重复合成
+            isSynthesizing = true;//线程启动前就置为合成中，连续点击不会重复合成
             System.Threading.Thread aloud = new System.Threading.Thread(() =>
             {
                 read.CreateAudioState += (a, b) =>
                 {
                     lab_state.Label = $"合成状态:[{a}/{b}]";
                 };
-                bool isok = read.Manger( smml, audiopath, spk, 200, "", "");
+                bool isok = read.Manger( docText, audiopath, spk, 200, "", "");
                 if (isok)
                 {
                     System.Windows.Forms.MessageBox.Show("合成完成！");
-                    ispause = false;
+                    isSynthesizing = false;
                 }
                 else
                 {
                     System.Windows.Forms.MessageBox.Show("合成失败！");
                     audiopath = "";//没有合成出的文件不能播放
-                    ispause = false;
+                    isSynthesizing = false;
                 }
             });
             aloud.SetApartmentState(System.Threading.ApartmentState.STA);
@@ -139,7 +139,7 @@ namespace WordPlus
             try
             {
                 //首先判断当前状态文件是否在合成中没有合成完,不能播放问题
-                if (ispause)
+                if (isSynthesizing)
                 {
                     System.Windows.Forms.MessageBox.Show("语音合成中,请稍后点击播放。");
                     return;
@@ -178,7 +178,7 @@ namespace WordPlus
             }
             catch (Exception)
             {
-                f();//按钮恢复到未播放的状态
+                ResetPlayButtons();//按钮恢复到未播放的状态
                 System.Windows.Forms.MessageBox.Show("播放出错了,请检查音频输出设备。");
             }
         }
@@ -204,7 +204,7 @@ namespace WordPlus
             }
         }
 
-        private void f()
+        private void ResetPlayButtons()
         {
             btn_play.Label = "播放";
             isplay = "";
