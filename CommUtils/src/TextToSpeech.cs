@@ -68,7 +68,7 @@ namespace CommUtils
         /// <summary>
         /// token刷新时间
         /// </summary>
-        private DateTime now;
+        private DateTime tokenRefreshTime;
         /// <param name="REGION">区域</param>
         /// <param name="_SUB_KEY">key</param>
         /// <param name="_RESOURCE_NAME">调用名称</param>
@@ -99,9 +99,9 @@ namespace CommUtils
             SUB_KEY = _SUB_KEY;
             RESOURCE_NAME = _RESOURCE_NAME;
             this.REGION = REGION;
-            // now is the next refresh time. Setting it to the current moment means the first
-            // CreateWavFile call fetches another token, even though one is fetched right here.
-            now = DateTime.Now;
+            // tokenRefreshTime is the next refresh time. Setting it to the current moment means the
+            // first CreateWavFile call fetches another token, even though one is fetched right here.
+            tokenRefreshTime = DateTime.Now;
             GetTokenAsync();
         }
         /// <summary>
@@ -156,18 +156,18 @@ namespace CommUtils
                 var request = (HttpWebRequest)WebRequest.Create(HOST);
                 // A local function may be called before the line that declares it. It sets the
                 // headers and writes the body before GetResponse sends the request.
-                requesture(request);
-                void requesture(HttpWebRequest requestfw)
+                WriteRequest(request);
+                void WriteRequest(HttpWebRequest httpRequest)
                 {
                     // 音频格式 is passed unchanged as the output format header, so it must be a format
                     // name the service accepts; the extension of wavfileName has no effect on it.
-                    requestfw.Headers.Add("X-Microsoft-OutputFormat", 音频格式);
-                    requestfw.Headers.Add("Authorization", "Bearer " + authToken);
-                    requestfw.ContentLength = body.Length;
-                    requestfw.ContentType = "application/ssml+xml";
-                    requestfw.UserAgent = RESOURCE_NAME;
-                    requestfw.Method = "POST";
-                    using (var outputStream = requestfw.GetRequestStream())//开始写入
+                    httpRequest.Headers.Add("X-Microsoft-OutputFormat", 音频格式);
+                    httpRequest.Headers.Add("Authorization", "Bearer " + authToken);
+                    httpRequest.ContentLength = body.Length;
+                    httpRequest.ContentType = "application/ssml+xml";
+                    httpRequest.UserAgent = RESOURCE_NAME;
+                    httpRequest.Method = "POST";
+                    using (var outputStream = httpRequest.GetRequestStream())//开始写入
                     {                    //创建流  //获取请求流 写入 发送
                         outputStream.Write(body, 0, body.Length);
                         outputStream.Close();
@@ -181,14 +181,12 @@ namespace CommUtils
                     using (FileStream FileStream = new FileStream(wavfileName, FileMode.Create))
                     {   //保存到本地文件
                         int BufferSize = 1024;
-                        Int64 LengthDownloadedData = 0;
                         Byte[] ByteStream = new byte[BufferSize];
                         Stream Stream = response.GetResponseStream();//返回数据流
                         int iBufferRead = 0;
                         iBufferRead = Stream.Read(ByteStream, 0, BufferSize);
                         while (iBufferRead > 0)//如果没有下载结束
                         {
-                            LengthDownloadedData = LengthDownloadedData + iBufferRead;
                             FileStream.Write(ByteStream, 0, iBufferRead);
                             iBufferRead = Stream.Read(ByteStream, 0, BufferSize);
                         }
@@ -222,10 +220,10 @@ namespace CommUtils
                 // When the refresh time has passed, a new token is fetched and the next refresh is
                 // set nine minutes later. A call at minute 0 refreshes, and calls before minute 9
                 // reuse that token.
-                if (now <= DateTime.Now)//有时间差
+                if (tokenRefreshTime <= DateTime.Now)//有时间差
                 {
                     GetTokenAsync();//获取token
-                    now = DateTime.Now.AddMinutes(9);
+                    tokenRefreshTime = DateTime.Now.AddMinutes(9);
                 }
                 RequestSSML(token, ssml, savefileName, 音频格式);
                 FinishDownFile?.Invoke();
