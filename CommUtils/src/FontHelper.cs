@@ -105,15 +105,15 @@ namespace CommUtils
             using (MemoryStream ms = new MemoryStream())
             {
                 int Length = 0;
-                bool boolean = false;
+                bool moreToRead = false;
                 do
                 {
                     byte[] buff = new byte[1024];
-                    Length = stream.Read(buff, 0, 1024);
+                    Length = stream.Read(buff, 0, buff.Length);
                     ms.Write(buff, 0, Length);
                     // The loop ends on the first read that returns 0 bytes.
-                    boolean = stream.CanRead && Length > 0;
-                } while (boolean);
+                    moreToRead = stream.CanRead && Length > 0;
+                } while (moreToRead);
                 buffer = ms.ToArray();
             }
 

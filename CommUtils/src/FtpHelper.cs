@@ -95,7 +95,7 @@ namespace CommUtils
             // The full local size is declared up front, and the same value is passed as the total
             // to every UpLoadState call.
             ftpRequest.ContentLength = fileOne.Length;
-            var callLenth = fileOne.Length;
+            var fileLength = fileOne.Length;
             // buffLength sets the chunk size. With a value of zero, the first Read returns 0 and
             // no bytes are sent.
             byte[] buff = new byte[buffLength];
@@ -123,7 +123,7 @@ namespace CommUtils
                     contentLen = fs.Read(buff, 0, buffLength);
                     // Progress is reported after the next chunk has already been read. The final
                     // call therefore comes after a read of 0, with done equal to the total.
-                    UpLoadState?.Invoke(callLenth, totalBytes);
+                    UpLoadState?.Invoke(fileLength, totalBytes);
                 }
                 //关闭流
                 strm.Close();
@@ -186,7 +186,7 @@ namespace CommUtils
                 downloadStream = res.GetResponseStream();
                 // Whatever the response reports as its length is passed unchanged as the total to
                 // each DownLoadState call.
-                long CallLength = res.ContentLength;
+                long FileLength = res.ContentLength;
                 int bufferSize = buffLength;
                 int readCount;
                 long CurrentLength = 0;
@@ -199,7 +199,7 @@ namespace CommUtils
                     CurrentLength = CurrentLength + readCount;
                     outputStream.Write(buffer, 0, readCount);
                     readCount = downloadStream.Read(buffer, 0, bufferSize);
-                    DownLoadState?.Invoke(CallLength, CurrentLength);
+                    DownLoadState?.Invoke(FileLength, CurrentLength);
                 }
                 downloadStream.Close();
                 outputStream.Close();

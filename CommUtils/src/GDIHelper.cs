@@ -26,25 +26,25 @@ namespace CommUtils
         {
             if (string.IsNullOrEmpty(name) || !(name.Length > 0))
                 throw new Exception("name不能为空");
-            string _name = "";
+            string codes = "";
             foreach (char item in name)
             {
                 // Joins the decimal code of each UTF-16 character. "Tom" gives 84, 111 and 109,
                 // which become "84111109".
-                _name += Convert.ToUInt16(item).ToString();
+                codes += Convert.ToUInt16(item).ToString();
             }
 
-            if (_name.Length < 4)
+            if (codes.Length < 4)
             {
                 // Names whose digits total fewer than four get a random 100–999 appended. For "A",
                 // "65" becomes, say, "65237", so the color for very short names changes between
                 // calls.
-                _name += new Random().Next(100, 1000).ToString();
+                codes += new Random().Next(100, 1000).ToString();
             }
             // Takes the second to fourth digits as a three-digit short hex color. "84111109" gives
             // "#411", which ColorTranslator reads as RGB 0x44, 0x11, 0x11. Only decimal digits
             // ever appear, so the string is always valid hex.
-            string result = "#" + _name.Substring(1, 3);
+            string result = "#" + codes.Substring(1, 3);
             return result;
         }
 

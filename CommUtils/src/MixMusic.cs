@@ -47,19 +47,19 @@ namespace CommUtils
         /// <param name="bglong">背景音量大小</param>
         public void MixAudio(string bgmusic, string main, string mixaudio, float bglong = 0.1f, float mainlong = 1.0f)
         {
-            using (var reader2 = new AudioFileReader(main))
+            using (var mainReader = new AudioFileReader(main))
             {
                 // Volume scales the float samples: 1.0 leaves the voice as it is, and the default
                 // 0.1 for the background lowers it to a tenth.
-                reader2.Volume = mainlong;
-                using (var reader1 = new AudioFileReader(bgmusic))
+                mainReader.Volume = mainlong;
+                using (var bgReader = new AudioFileReader(bgmusic))
                 {
-                    reader1.Volume = bglong;//变音 
+                    bgReader.Volume = bglong;//变音 
                     // The mixer adds the two sample streams, so both readers must share sample
                     // rate and channel count or construction fails. The mix lasts until every
                     // input has ended.
-                    var mixer = new MixingSampleProvider(new[]{reader2,
-                    reader1
+                    var mixer = new MixingSampleProvider(new[]{mainReader,
+                    bgReader
                 });
                     // The float mix is written out as 16-bit PCM.
                     WaveFileWriter.CreateWaveFile16(mixaudio, mixer);

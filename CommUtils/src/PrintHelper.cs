@@ -34,8 +34,8 @@ namespace CommUtils
                 var paramters = report.Parameters;
                 if (传入模板参数对象 != null)
                 {
-                    Type transB = 传入模板参数对象.GetType();
-                    PropertyInfo[] infos = transB.GetProperties();
+                    Type type = 传入模板参数对象.GetType();
+                    PropertyInfo[] infos = type.GetProperties();
                     foreach (FastReport.Data.Parameter item in paramters)
                     {
                         foreach (PropertyInfo p in infos)
@@ -75,8 +75,8 @@ namespace CommUtils
                 var paramters = report.Parameters;
                 if (OBJ != null)
                 {
-                    Type transB = OBJ.GetType();
-                    PropertyInfo[] infos = transB.GetProperties();
+                    Type type = OBJ.GetType();
+                    PropertyInfo[] infos = type.GetProperties();
                     foreach (FastReport.Data.Parameter item in paramters)
                     {
                         foreach (PropertyInfo p in infos)
@@ -117,8 +117,8 @@ namespace CommUtils
                 var paramters = report.Parameters;
                 if (OBJ != null)
                 {
-                    Type transB = OBJ.GetType();
-                    PropertyInfo[] infos = transB.GetProperties();
+                    Type type = OBJ.GetType();
+                    PropertyInfo[] infos = type.GetProperties();
                     foreach (FastReport.Data.Parameter item in paramters)
                     {
                         foreach (PropertyInfo p in infos)
@@ -154,8 +154,8 @@ namespace CommUtils
                 var paramters = report.Parameters;
                 if (OBJ != null)
                 {
-                    Type transB = OBJ.GetType();
-                    PropertyInfo[] infos = transB.GetProperties();
+                    Type type = OBJ.GetType();
+                    PropertyInfo[] infos = type.GetProperties();
                     foreach (FastReport.Data.Parameter item in paramters)
                     {
                         foreach (PropertyInfo p in infos)
@@ -192,8 +192,8 @@ namespace CommUtils
                 var paramters = report.Parameters;
                 if (OBJ != null)
                 {
-                    Type transB = OBJ.GetType();
-                    PropertyInfo[] infos = transB.GetProperties();
+                    Type type = OBJ.GetType();
+                    PropertyInfo[] infos = type.GetProperties();
 
                     foreach (FastReport.Data.Parameter item in paramters)
                     {

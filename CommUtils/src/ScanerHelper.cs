@@ -74,26 +74,26 @@ namespace CommUtils
 
             if (deviceInfo != null)
             { 
-                string dic = "{B96B3CAE-0728-11D3-9D7B-0000F81EF32E}";
+                string format = "{B96B3CAE-0728-11D3-9D7B-0000F81EF32E}";
                 if (图片格式 == System.Drawing.Imaging.ImageFormat.Jpeg)
                 {
-                    dic = "{B96B3CAE-0728-11D3-9D7B-0000F81EF32E}";
+                    format = "{B96B3CAE-0728-11D3-9D7B-0000F81EF32E}";
                 }
                 else if (图片格式 == System.Drawing.Imaging.ImageFormat.Png)
                 {
-                    dic = "{B96B3CAF-0728-11D3-9D7B-0000F81EF32E}";
+                    format = "{B96B3CAF-0728-11D3-9D7B-0000F81EF32E}";
                 }
                 else if (图片格式 == System.Drawing.Imaging.ImageFormat.Gif)
                 {
-                    dic = "{B96B3CB0-0728-11D3-9D7B-0000F81EF32E}";
+                    format = "{B96B3CB0-0728-11D3-9D7B-0000F81EF32E}";
                 }
                 else if (图片格式 == System.Drawing.Imaging.ImageFormat.Bmp)
                 {
-                    dic = "{B96B3CAB-0728-11D3-9D7B-0000F81EF32E}";
+                    format = "{B96B3CAB-0728-11D3-9D7B-0000F81EF32E}";
                 }
                 else if (图片格式 == System.Drawing.Imaging.ImageFormat.Tiff)
                 {
-                    dic = "{B96B3CB1-0728-11D3-9D7B-0000F81EF32E}";
+                    format = "{B96B3CB1-0728-11D3-9D7B-0000F81EF32E}";
                 }
                 else
                 {
@@ -107,7 +107,7 @@ namespace CommUtils
                     //连接到设备的扫描仪 
                     Device device = deviceInfo.Connect();
                     Item item = device.Items[1];
-                    ImageFile img = (ImageFile)item.Transfer(dic);
+                    ImageFile img = (ImageFile)item.Transfer(format);
                     byte[] bytes = (byte[])img.FileData.BinaryData;
                     System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
                     memoryStream.Write(bytes, 0, bytes.Length);
