@@ -25,8 +25,6 @@ namespace CommUtils
             Dispose();
             asioOut = new AsioOut(OutDriverName == "" ? DriverNames[0] : OutDriverName);
 
-            //获取支持的最大的声道数
-            var count = asioOut.DriverOutputChannelCount;
             //设置声道偏移
             if (ChannelOffset != 0)
             {

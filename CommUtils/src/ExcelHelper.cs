@@ -32,9 +32,7 @@ namespace CommUtils
         ///<param name="List集合对象带有IsShowandText特性">集合List对象</param>
         public void Export(string 保存路径, object List集合对象带有IsShowandText特性)
         {
-            var _List集合对象带有IsShowandText特性 = List集合对象带有IsShowandText特性 as IEnumerable<object>;
-            List<int> RemovesIndexs = new List<int>();
-            List<object> List集合对象 = _List集合对象带有IsShowandText特性.ToList();
+            List<object> List集合对象 = (List集合对象带有IsShowandText特性 as IEnumerable<object>).ToList();
             if (List集合对象.Count == 0 || (Path.GetExtension(保存路径) != ".xls" && Path.GetExtension(保存路径) != ".xlsx")) return;
             StartAction?.Invoke();
             IWorkbook workbook = null;

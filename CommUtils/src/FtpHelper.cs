@@ -327,7 +327,6 @@ namespace CommUtils
                 ftpWebRequest.KeepAlive = false;
                 string result = string.Empty;
                 response = (FtpWebResponse)ftpWebRequest.GetResponse();
-                long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
                 StreamReader sr = new StreamReader(datastream);
                 // The reply body is read to the end and then dropped. Only the absence of an
@@ -516,7 +515,6 @@ namespace CommUtils
                 ftpWebRequest.Method = WebRequestMethods.Ftp.RemoveDirectory;
                 string result = string.Empty;
                 response = (FtpWebResponse)ftpWebRequest.GetResponse();
-                long size = response.ContentLength;
                 Stream datastream = response.GetResponseStream();
                 StreamReader sr = new StreamReader(datastream);
                 result = sr.ReadToEnd();

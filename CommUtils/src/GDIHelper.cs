@@ -44,8 +44,7 @@ namespace CommUtils
             // Takes the second to fourth digits as a three-digit short hex color. "84111109" gives
             // "#411", which ColorTranslator reads as RGB 0x44, 0x11, 0x11. Only decimal digits
             // ever appear, so the string is always valid hex.
-            string result = "#" + codes.Substring(1, 3);
-            return result;
+            return "#" + codes.Substring(1, 3);
         }
 
         /// <summary>

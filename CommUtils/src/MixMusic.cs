@@ -27,8 +27,7 @@ namespace CommUtils
                 var reFormat1 = new WaveFormat(16000, 2);
                 var stream = new WaveFormatConversionStream(reFormat1, waveReader);//格式化  1  N
                 WaveFileWriter.WriteWavFileToStream(outputStream, stream);
-                var dataEx = outputStream.ToArray();
-                File.WriteAllBytes(outaudio, dataEx);
+                File.WriteAllBytes(outaudio, outputStream.ToArray());
                 outputStream?.Flush();
                 outputStream?.Close();
 
@@ -81,7 +80,6 @@ namespace CommUtils
             // becomes the end position of the copy. For example, 640000 bytes of 16 kHz stereo
             // 16-bit audio (64000 bytes per second) is 10 seconds.
             var length = fr.Length;
-            var channels = fr.WaveFormat.Channels;
             fr?.Close();
 
             var rd = new WaveFileReader(mixaudio);
@@ -134,7 +132,6 @@ namespace CommUtils
             // method.
             writer?.Flush();
             writer?.Close();
-            reader?.Close();
             reader?.Close();
 
         }

@@ -48,8 +48,7 @@ namespace CommUtils
             using (StreamReader reader = new StreamReader(fstream))
             {
                 JsonSerializer js = new JsonSerializer();// 创建序列反序化  
-                T o = (T)js.Deserialize(reader, typeof(T));
-                return  o;
+                return (T)js.Deserialize(reader, typeof(T));
             }
         }
     }

@@ -19,8 +19,7 @@ namespace CommUtils
            // The "0.00%" format multiplies by 100, so 6 of 1202 (0.004991…) gives "0.50%".
            // Division is done in double, so a zero total yields Infinity or NaN instead of an
            // exception.
-           var x= (Convert.ToDouble(进度数) / Convert.ToDouble(总数)).ToString(保留小数位);
-            return x;
+           return (Convert.ToDouble(进度数) / Convert.ToDouble(总数)).ToString(保留小数位);
         }
     }
 }
