@@ -24,8 +24,7 @@ namespace WordPlus
             // Support TLS connections
             System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-            String postString = ssml;
-            byte[] arrBytes = System.Text.Encoding.UTF8.GetBytes(postString);
+            byte[] arrBytes = System.Text.Encoding.UTF8.GetBytes(ssml);
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(GlobleManger.serverRa);
             request.Headers.Add("format", "audio-24khz-48kbitrate-mono-mp3");//48kbitrate-mono-mp3
 
